@@ -266,7 +266,7 @@ namespace ScatterSystem
                         if (!InBounds(p.position)) continue;
                         p.normal = hit.normal;
                         Vector3 uv = hit.barycentricCoordinate;
-                        int[] vertices = new int[3] { mf.sharedMesh.triangles[hit.triangleIndex], mf.sharedMesh.triangles[hit.triangleIndex + 1], mf.sharedMesh.triangles[hit.triangleIndex + 2] };
+                        int[] vertices = new int[3] { mf.sharedMesh.triangles[hit.triangleIndex * 3], mf.sharedMesh.triangles[hit.triangleIndex * 3 + 1], mf.sharedMesh.triangles[hit.triangleIndex * 3 + 2] };
                         // Vertex colour is interpolated with the hit's barycentric weights, and
                         // only when every vertex has a colour.
                         if(mf.sharedMesh.colors.Length == mf.sharedMesh.vertexCount)
@@ -391,7 +391,7 @@ namespace ScatterSystem
             }
         }
         /// <summary>
-        /// Trims points to maxReplicas. When removals are sparse they are spread evenly; otherwise
+        /// Trims points to maxReplicas. When removals are sparse (a step of 2 or more) they are spread evenly; otherwise
         /// the tail is cut. For example, 300 points with a cap of 100 gives gap 200 and step 1.5,
         /// so the tail is cut from index 100.
         /// </summary>
@@ -400,7 +400,7 @@ namespace ScatterSystem
             int gap = points.Count - maxReplicas;
             if (gap < 0) return;
             float step = (float)points.Count / (float)(gap);
-            if (step > 1)
+            if (step >= 2)
             {
                 // Descending removal keeps the earlier target indices valid. With 250 points and a
                 // cap of 200, gap is 50 and step 5, removing indices 245, 240 … 0.

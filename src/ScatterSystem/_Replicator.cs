@@ -235,8 +235,8 @@ namespace ScatterSystem
             }
         }
         /// <summary>
-        /// Clears old clones and reapplies randomisation. The loop places no prefab, so
-        /// UpdateClones finds no clones to move.
+        /// Clears old clones, places each visible replica's prefab under placingTo, then reapplies
+        /// randomisation and poses the clones.
         /// </summary>
         public void PlacingClones()
         {
@@ -253,6 +253,7 @@ namespace ScatterSystem
                 if (!r.visibility) continue;
                 if (prototypes[r.numPrototype].prefab == null)
                     continue;
+                r.clone = Instantiate(prototypes[r.numPrototype].prefab, placingTo);
             }
             Randomize();
             UpdateClones();

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace RENRELOR
+{
+    public class CamLookPoint : MonoBehaviour
+    {
+    }
+}

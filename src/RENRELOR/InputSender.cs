@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public enum InputSender
+    {
+        Archive,
+        Device,
+        Touch
+    }
+}

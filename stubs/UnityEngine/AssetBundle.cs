@@ -1,0 +1,7 @@
+// Stand-in for Unity's AssetBundle.
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for Unity's RaycastHit.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public int triangleIndex { get; set; }
+        public Vector3 barycentricCoordinate { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's SerializeField attribute.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SerializeField : Attribute
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's Time: the Host advances it a frame at a time.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+        public static float time { get; internal set; }
+        public static int frameCount { get; internal set; }
+    }
+}
