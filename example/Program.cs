@@ -3,5 +3,6 @@ public static class Program
     public static void Main()
     {
         EditorTools.Run();
+        Battle.Run();
     }
 }

@@ -115,7 +115,7 @@ namespace RENRELOR
 				case Message.CapturedBase:
 					// The parameter is the team that captured the base, so the other team is
 					// passed as defeated: 0 captured gives 1, anything else gives 0.
-					EndBattle(parameters.Get<int>(0) == 0 ? 1 : 0);
+					EndBattle(parameters.Get<int>(0) == 0 ? 1 : 0, true);
 					break;
                 case Message.Button:
                     ButtonKey button = parameters.Get<ButtonKey>(0);
@@ -241,6 +241,15 @@ namespace RENRELOR
 				GUI.Label(new Rect(16f, top, 512, 128f), text);
 			}
         }
+
+		private void OnGUI()
+		{
+			if (!debug || allPlayers == null) return;
+			foreach (int team in allPlayers.Keys)
+			{
+				Window(team);
+			}
+		}
 
 		private void OnDestroy()
 		{

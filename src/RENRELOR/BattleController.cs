@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RENRELOR
+{
+    /// <summary>
+    /// The units in battle by player id, and the local player's current unit.
+    /// </summary>
+    public class BattleController : StaticBehaviour, IBattleController
+    {
+        private readonly Dictionary<int, IUnitBehaviour> units = new Dictionary<int, IUnitBehaviour>();
+        private readonly GameStat gameStat = new GameStat();
+
+        public override StaticType StaticType { get { return StaticType.BattleController; } }
+
+        public Dictionary<int, IUnitBehaviour> Units { get { return units; } }
+        public IUnitBehaviour CurrentUnit { get; private set; }
+        public GameStat GameStat { get { return gameStat; } }
+
+        private void Start()
+        {
+            StaticType.GameManager.AddSubscriber(this);
+        }
+
+        public override void Reaction(Message message, params object[] parameters)
+        {
+            if (message != Message.UnitBattleCreated) return;
+            IUnitBehaviour unit = parameters.Get<IUnitBehaviour>(0);
+            units[unit.Data.playerId] = unit;
+            if (unit.IsMine)
+            {
+                CurrentUnit = unit;
+            }
+        }
+
+        public IUnitBehaviour GetUnitByPlayerID(int playerId)
+        {
+            IUnitBehaviour unit;
+            return units.TryGetValue(playerId, out unit) ? unit : null;
+        }
+
+        public List<IUnitBehaviour> GetUnitsByTeam(int team)
+        {
+            return units.Values.Where(u => u.Team == team).ToList();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public enum BattleResult
+    {
+        Draw,
+        Defeat,
+        Victory
+    }
+}

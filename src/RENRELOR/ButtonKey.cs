@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public enum ButtonKey
+    {
+        Cursor
+    }
+}

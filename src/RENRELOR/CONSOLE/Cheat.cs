@@ -1,0 +1,7 @@
+namespace RENRELOR.CONSOLE
+{
+    public enum Cheat
+    {
+        DebugTeams
+    }
+}

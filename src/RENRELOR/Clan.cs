@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public class Clan
+    {
+        public string Name { get; set; }
+    }
+}

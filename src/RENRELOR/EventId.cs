@@ -1,0 +1,10 @@
+namespace RENRELOR
+{
+    public enum EventId
+    {
+        PlayerDisconnected,
+        TankJoinedBattle,
+        TankKilled,
+        TeamScoreChanged
+    }
+}

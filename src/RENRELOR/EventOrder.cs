@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public enum EventOrder
+    {
+        Last = int.MaxValue
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RENRELOR
+{
+    public interface IConnector : IStatic
+    {
+        void AddPhotonMessageTarget(GameObject target);
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public interface IProfile : IStatic
+    {
+        LevelCalculator LevelCalculator { get; }
+        bool BattleTutorialCompleted { get; set; }
+    }
+}

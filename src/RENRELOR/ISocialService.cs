@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface ISocialService
+    {
+        string Uid();
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface IStatistics : IStatic
+    {
+        IStatisticItem GetStatByParameter(StatisticParameter parameter);
+    }
+}

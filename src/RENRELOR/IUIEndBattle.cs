@@ -1,0 +1,10 @@
+namespace RENRELOR
+{
+    public interface IUIEndBattle
+    {
+        BattleResult Result { get; }
+        int Place { get; }
+        int Damage { get; }
+        int Kills { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public interface IUIPlayer
+    {
+        int ID { get; }
+        string Name { get; }
+        int Team { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public interface IUIUnit
+    {
+        int ID { get; }
+        string Name { get; }
+        bool IsDestroyed { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface IUnitClassIndicators : IStatic
+    {
+        void UnitDestroyed(int playerId, int unitId);
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface IUnitHangar : IUIUnit
+    {
+        Status Status { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public class LevelCalculator
+    {
+        public int Level { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public enum Setting
+    {
+        HP,
+        MovingSpeed,
+        Damage
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENRELOR
+{
+    /// <summary>
+    /// The UI service: what the player picks in a window reaches its subscribers as events.
+    /// </summary>
+    public class UI : StaticBehaviour, IUI
+    {
+        public override StaticType StaticType { get { return StaticType.UI; } }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public enum WindowShowCause
+    {
+        UnitSelection,
+        UserInput,
+        BattleEnd
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Photon's PhotonMessageInfo.
+public struct PhotonMessageInfo
+{
+    public PhotonPlayer sender;
+}

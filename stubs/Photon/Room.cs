@@ -1,0 +1,18 @@
+// Stand-in for Photon's Room.
+using System.Collections.Generic;
+
+public class Room
+{
+    internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
+    internal int masterClientId;
+
+    public Room(string name)
+    {
+        Name = name;
+        IsOpen = true;
+    }
+
+    public string Name { get; private set; }
+    public bool IsOpen { get; set; }
+    public int PlayerCount { get { return players.Count; } }
+}
