@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public static class BattleScene
 {
+    public const int ObstacleLayer = 0;
+
     public static void Load()
     {
         GameObject services = new GameObject("Services");
@@ -18,15 +20,67 @@ public static class BattleScene
         services.AddComponent<Statistics>();
         services.AddComponent<PlayerListController>();
         services.AddComponent<UnitClassIndicators>();
+        services.AddComponent<TeamManager>();
         services.AddComponent<Connector>();
         services.AddComponent<SocialSettings>();
         services.AddComponent<UI>();
+        services.AddComponent<Options>();
+        services.AddComponent<RENRELOR.Input>();
+        services.AddComponent<CollidersContainer>();
+        services.AddComponent<TriggerSystem>();
+        services.AddComponent<TimeDispatcher>();
+        services.AddComponent<RENRELOR.SceneManager>().CurrentMap = new MapInfo { ID = 3 };
 
-        MasterController master = new GameObject("Master").AddComponent<MasterController>();
-        Host.Set(master, "countPlayersForStart", 2);
-        Host.Set(master, "timeToCloseRoom", 60);
-        GameController game = new GameObject("GameController").AddComponent<GameController>();
-        Host.Set(game, "timerAutoChoose", 30);
+        Host.Add<MasterController>(new GameObject("Master"), "countPlayersForStart", 2, "timeToCloseRoom", 60);
+        Host.Add<GameController>(new GameObject("GameController"), "timerAutoChoose", 30);
+        LoadCameraRig();
+
+        Transform focusPoint = new GameObject("FocusPoint").transform;
+        focusPoint.position = new Vector3(10, 0, 10);
+        Transform tower = new GameObject("Tower").transform;
+        tower.position = new Vector3(30, 8, 30);
+        GameObject trigger = new GameObject("FocusTrigger");
+        trigger.transform.position = new Vector3(-40, 0, -40);
+        trigger.AddComponent<BoxCollider>().size = new Vector3(10, 4, 4);
+        Host.Add<ActionTriggerCamera>(trigger, "message", Message.CameraFocus, "lookTarget", tower, "moveTarget", focusPoint,
+            "timer", 1f, "delay", 0.5f, "focusSpeed", 3f);
+        Host.Add<ActivatorByQuality>(new GameObject("Foliage"), "availableQualities", new System.Collections.Generic.List<int> { 2, 3 },
+            "parameter", GameSettingsParameter.QualityLevel);
+
+        GameObject ground = new GameObject("Ground");
+        ground.layer = ObstacleLayer;
+        BoxCollider groundCollider = ground.AddComponent<BoxCollider>();
+        groundCollider.center = new Vector3(0, -0.5f, 0);
+        groundCollider.size = new Vector3(400, 1, 400);
+    }
+
+    static void LoadCameraRig()
+    {
+        GameObject rig = new GameObject("CameraRig");
+        Transform rotation = new GameObject("Rotation").transform;
+        rotation.SetParent(rig.transform);
+        Transform joint = new GameObject("Joint").transform;
+        joint.SetParent(rotation);
+        Camera camera = new GameObject("Camera").AddComponent<Camera>();
+        camera.transform.SetParent(joint);
+        int sees = 1 << ObstacleLayer | 1 << VehicleController.VehicleLayer;
+        Host.Add<CameraBehavior>(rig,
+            "transform", rig.transform,
+            "camera", camera,
+            "joint", joint,
+            "rotationTransform", rotation,
+            "mask", (LayerMask)sees,
+            "sensFactorLimits", new Clamper(1, 0.5f, 2),
+            "stateSettings", new[]
+            {
+                new CameraStateSettings(CameraState.Default, new Vector2(90, 60), 60, sees),
+                new CameraStateSettings(CameraState.Zoom, new Vector2(30, 20), 30, sees)
+            },
+            "caster", new CameraCaster(rotation, 1 << ObstacleLayer),
+            "tweener", new TransformTweener(0.3f, 0.2f),
+            "zoomSettings", new ZoomSettings(new Clamper(-10, -14, -4), 20, 60, 2500),
+            "postProcessingSettings", new PostProcessingSettings());
+        Host.Add<CameraEffects>(rig, "effectPoint", 2.5f, "effectFOV", 1f, "time", 0.3f);
     }
 
     /// <summary>

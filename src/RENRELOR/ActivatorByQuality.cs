@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rewired;
 using UnityEngine;
 
 namespace RENRELOR

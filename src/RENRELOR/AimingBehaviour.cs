@@ -130,12 +130,12 @@ namespace RENRELOR
                 Vector3 targetShotPos = target.Transform.position + Vector3.up;
                 float distanceFromTarget = Vector3.Distance(ShotPoint.position, targetShotPos);
                 RaycastHit hitFromTarget;
-                // A miss means nothing blocks the path, so hitFromTarget is the default RaycastHit
-                // here; the target is taken from the loop.
+                // A miss means nothing blocks the path, so the aim point is the target's shot
+                // position and the target is taken from the loop.
                 if (!Physics.Raycast(ShotPoint.position, targetShotPos - ShotPoint.position, out hitFromTarget, distanceFromTarget, Unit.CheckObstacleMask))
                 {
                     // If every candidate is blocked, the aim point stays unchanged.
-                    newAimPoint = new AimPointInfo(hitFromTarget.point, hitFromTarget, target);
+                    newAimPoint = new AimPointInfo(targetShotPos, hitFromTarget, target);
                     SetNewAimPointInfo(newAimPoint);
 
                     Dispatcher.Send(EventId.TargetAimed, new EventInfo_IIB(Unit.Data.playerId, newAimPoint.Target.Data.playerId, true), Dispatcher.EventTargetType.Local);

@@ -8,12 +8,12 @@ namespace RENRELOR
     /// </summary>
     public class BattleController : StaticBehaviour, IBattleController
     {
-        private readonly Dictionary<int, IUnitBehaviour> units = new Dictionary<int, IUnitBehaviour>();
+        private readonly Dictionary<int, VehicleController> units = new Dictionary<int, VehicleController>();
         private readonly GameStat gameStat = new GameStat();
 
         public override StaticType StaticType { get { return StaticType.BattleController; } }
 
-        public Dictionary<int, IUnitBehaviour> Units { get { return units; } }
+        public Dictionary<int, VehicleController> Units { get { return units; } }
         public IUnitBehaviour CurrentUnit { get; private set; }
         public GameStat GameStat { get { return gameStat; } }
 
@@ -25,7 +25,7 @@ namespace RENRELOR
         public override void Reaction(Message message, params object[] parameters)
         {
             if (message != Message.UnitBattleCreated) return;
-            IUnitBehaviour unit = parameters.Get<IUnitBehaviour>(0);
+            VehicleController unit = parameters.Get<VehicleController>(0);
             units[unit.Data.playerId] = unit;
             if (unit.IsMine)
             {
@@ -35,13 +35,16 @@ namespace RENRELOR
 
         public IUnitBehaviour GetUnitByPlayerID(int playerId)
         {
-            IUnitBehaviour unit;
+            VehicleController unit;
             return units.TryGetValue(playerId, out unit) ? unit : null;
         }
 
-        public List<IUnitBehaviour> GetUnitsByTeam(int team)
+        /// <summary>
+        /// The units of a team; team -1 gives every unit.
+        /// </summary>
+        public IUnitBehaviour[] GetUnitsByTeam(int team)
         {
-            return units.Values.Where(u => u.Team == team).ToList();
+            return units.Values.Where(u => team == -1 || u.Team == team).ToArray<IUnitBehaviour>();
         }
     }
 }

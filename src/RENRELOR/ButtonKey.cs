@@ -2,6 +2,10 @@ namespace RENRELOR
 {
     public enum ButtonKey
     {
-        Cursor
+        Cursor,
+        CameraAlign,
+        Next,
+        Spectator,
+        Zoom
     }
 }

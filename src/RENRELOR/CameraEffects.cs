@@ -45,7 +45,13 @@ namespace RENRELOR
 
         private IEnumerator ShotEffect(float t)
         {
+            Transform kicked = camera.Camera.transform;
+            Vector3 kick = Vector3.back * effectPoint;
+            kicked.localPosition += kick;
+            camera.Camera.fieldOfView += effectFOV;
             yield return new WaitForSeconds(t);
+            camera.Camera.fieldOfView -= effectFOV;
+            kicked.localPosition -= kick;
         }
 
         private void Start()

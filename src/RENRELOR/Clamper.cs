@@ -35,6 +35,31 @@ namespace RENRELOR
             set { current = Math.Max(min, Math.Min(max, value)); }
         }
 
+        public float Percent
+        {
+            get { return max > min ? (current - min) / (max - min) : 0; }
+        }
+
+        public bool Peaked
+        {
+            get { return current >= max; }
+        }
+
+        public float GetByPercent(float percent)
+        {
+            return min + (max - min) * percent;
+        }
+
+        public void Plus(float value)
+        {
+            Current += value;
+        }
+
+        public void Refresh()
+        {
+            current = min;
+        }
+
         public Clamper Clone()
         {
             return new Clamper(current, min, max);

@@ -2,9 +2,12 @@ namespace RENRELOR
 {
     public enum EventId
     {
+        ChangeZoomState,
         PlayerDisconnected,
         TankJoinedBattle,
         TankKilled,
-        TeamScoreChanged
+        TargetAimed,
+        TeamScoreChanged,
+        ZoomStateChanged
     }
 }

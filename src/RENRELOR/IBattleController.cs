@@ -4,10 +4,10 @@ namespace RENRELOR
 {
     public interface IBattleController : IStatic
     {
-        Dictionary<int, IUnitBehaviour> Units { get; }
+        Dictionary<int, VehicleController> Units { get; }
         IUnitBehaviour CurrentUnit { get; }
         GameStat GameStat { get; }
         IUnitBehaviour GetUnitByPlayerID(int playerId);
-        List<IUnitBehaviour> GetUnitsByTeam(int team);
+        IUnitBehaviour[] GetUnitsByTeam(int team);
     }
 }

@@ -2,5 +2,6 @@ namespace RENRELOR
 {
     public interface IUI : IStatic
     {
+        void EnableListener(bool value);
     }
 }

@@ -2,20 +2,33 @@ namespace RENRELOR
 {
     public enum Message
     {
+        None,
+        Axis,
         Button,
+        CameraChangedPoint,
+        CameraFocus,
+        CameraStateSwitched,
         CapturedBase,
         Cheat,
+        Death,
         Disconnected,
         Drown,
         EnableCursor,
+        Hit,
         LayoutRequest,
         MessageBoxResult,
+        OnSpectate,
         PlayerConnected,
         PrepareToEndBattle,
         ScoreUpdate,
+        SetAimed,
+        SetAimer,
+        SettingsChanged,
+        SlomoStateChanged,
         Timeout,
         UnitBattleCreated,
         UnitBattleDestroyed,
-        UnitBattleSelected
+        UnitBattleSelected,
+        WeaponUsed
     }
 }

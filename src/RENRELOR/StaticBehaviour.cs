@@ -29,39 +29,16 @@ namespace RENRELOR
 
 
 		#region [ISender]
-		private List<ISubscriber> subscribers;
+		private readonly Sender sender = new Sender();
 		public string Description
 		{
 			get { return "[" + GetType().Name + "] " + name; }
 			set { name = value; }
 		}
-		public List<ISubscriber> Subscribers
-		{
-			get
-			{
-				if (subscribers == null)
-				{
-					subscribers = new List<ISubscriber>();
-				}
-				return subscribers;
-			}
-		}
-		public void AddSubscriber(ISubscriber subscriber)
-		{
-			if (Subscribers.Contains(subscriber)) return;
-			Subscribers.Add(subscriber);
-		}
-		public void RemoveSubscriber(ISubscriber subscriber)
-		{
-			Subscribers.Remove(subscriber);
-		}
-		public void Event(Message message, params object[] parameters)
-		{
-			for (int i = 0; i < Subscribers.Count; i++)
-			{
-				Subscribers[i].Reaction(message, parameters);
-			}
-		}
+		public List<ISubscriber> Subscribers { get { return sender.Subscribers; } }
+		public void AddSubscriber(ISubscriber subscriber) { sender.AddSubscriber(subscriber); }
+		public void RemoveSubscriber(ISubscriber subscriber) { sender.RemoveSubscriber(subscriber); }
+		public void Event(Message message, params object[] parameters) { sender.Event(message, parameters); }
 		#endregion [ISender]
 
 

@@ -12,6 +12,9 @@ namespace RENRELOR
         public static IBattleController BattleController { get { return Get<IBattleController>(StaticType.BattleController); } }
         public static IConnector Connector { get { return Get<IConnector>(StaticType.Connector); } }
         public static IGameManager GameManager { get { return Get<IGameManager>(StaticType.GameManager); } }
+        public static IMainCamera MainCamera { get { return Get<IMainCamera>(StaticType.MainCamera); } }
+        public static IOptions Options { get { return Get<IOptions>(StaticType.Options); } }
+        public static IUI UI { get { return Get<IUI>(StaticType.UI); } }
         public static IMainData MainData { get { return Get<IMainData>(StaticType.MainData); } }
         public static IMaster Master { get { return Get<IMaster>(StaticType.Master); } }
         public static IProfile Profile { get { return Get<IProfile>(StaticType.Profile); } }

@@ -6,5 +6,12 @@ namespace RENRELOR
     public class UI : StaticBehaviour, IUI
     {
         public override StaticType StaticType { get { return StaticType.UI; } }
+
+        public bool ListenerEnabled { get; private set; } = true;
+
+        public void EnableListener(bool value)
+        {
+            ListenerEnabled = value;
+        }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace RENRELOR
 {
     /// <summary>
-    /// The class markers over the units: a destroyed unit's marker is taken off.
+    /// The class markers over the units: the aimed unit's marker is shown, a destroyed unit's taken off.
     /// </summary>
     public class UnitClassIndicators : StaticBehaviour, IUnitClassIndicators
     {
@@ -12,6 +12,13 @@ namespace RENRELOR
         public override StaticType StaticType { get { return StaticType.UnitClassIndicators; } }
 
         public Dictionary<int, int> Destroyed { get { return destroyed; } }
+
+        public int Aimed { get; private set; } = -1;
+
+        public void UnitAimed(IUnitBehaviour target)
+        {
+            Aimed = target.Data.playerId;
+        }
 
         public void UnitDestroyed(int playerId, int unitId)
         {

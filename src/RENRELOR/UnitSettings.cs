@@ -28,6 +28,19 @@ namespace RENRELOR
             }
         }
 
+        /// <summary>
+        /// With create false an absent setting reads as a zero Clamper that is not kept.
+        /// </summary>
+        public Clamper this[Setting setting, bool create]
+        {
+            get
+            {
+                Clamper value;
+                if (create || values.TryGetValue(setting, out value)) return this[setting];
+                return new Clamper();
+            }
+        }
+
         public UnitSettings Clone()
         {
             UnitSettings clone = new UnitSettings();

@@ -20,6 +20,7 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
+        public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {

@@ -13,6 +13,12 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
+        public T GetComponentInChildren<T>()
+        {
+            T[] found = gameObject.GetComponentsInChildren<T>();
+            return found.Length > 0 ? found[0] : default(T);
+        }
+
         public T[] GetComponentsInChildren<T>()
         {
             return gameObject.GetComponentsInChildren<T>();

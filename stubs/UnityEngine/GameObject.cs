@@ -46,12 +46,28 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            return AddComponent(type, true);
+        }
+
+        internal Component AddComponent(Type type, bool awake)
+        {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
             MonoBehaviour b = c as MonoBehaviour;
-            if (b != null && activeInHierarchy) Host.Awake(b);
+            if (awake && b != null && activeInHierarchy) Host.Awake(b);
             return c;
+        }
+
+        public static GameObject Find(string name)
+        {
+            return Host.Components<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
+                if (b.isActiveAndEnabled) Host.Call(b, methodName, value);
         }
 
         public T GetComponent<T>()

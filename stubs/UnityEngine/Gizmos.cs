@@ -14,6 +14,11 @@ namespace UnityEngine
             Drawn.Add(new GizmoShape { kind = "Line", a = matrix.MultiplyPoint3x4(from), b = matrix.MultiplyPoint3x4(to), color = color });
         }
 
+        public static void DrawWireSphere(Vector3 center, float radius)
+        {
+            Drawn.Add(new GizmoShape { kind = "WireSphere", a = matrix.MultiplyPoint3x4(center), b = Vector3.one * radius, color = color });
+        }
+
         public static void DrawWireCube(Vector3 center, Vector3 size)
         {
             Drawn.Add(new GizmoShape { kind = "WireCube", a = matrix.MultiplyPoint3x4(center), b = Vector3.Scale(matrix.scale, size), color = color });

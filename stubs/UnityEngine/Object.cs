@@ -56,6 +56,11 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
+        public static void Destroy(Object obj)
+        {
+            Host.destroyQueue.Add(obj);
+        }
+
         static void DestroyComponent(Component c)
         {
             MonoBehaviour b = c as MonoBehaviour;

@@ -2,6 +2,9 @@ namespace RENRELOR.CONSOLE
 {
     public enum Cheat
     {
-        DebugTeams
+        CameraMode,
+        CameraSmooth,
+        DebugTeams,
+        PostProcess
     }
 }

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public enum CameraState
+    {
+        Zoom = 1,
+        Default = 2
+    }
+}

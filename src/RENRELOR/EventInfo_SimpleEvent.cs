@@ -1,0 +1,6 @@
+namespace RENRELOR
+{
+    public class EventInfo_SimpleEvent : EventInfo
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace RENRELOR
+{
+    public enum GameSettingsParameter
+    {
+        Textures,
+        QualityLevel,
+        ClippingPlanes,
+        JoystickSens,
+        CameraLock
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public interface IAimingBehaviour : ISubscriber
+    {
+        AimPointInfo AimPoint { get; set; }
+        void Init(IUnitBehaviour unit);
+        void Aiming();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RENRELOR
+{
+    public interface ICamera
+    {
+        Camera Camera { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public interface ICollider
+    {
+        bool IsMine { get; }
+        int Team { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface IInput : IStatic
+    {
+        bool IsMobile { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RENRELOR
+{
+    public interface IMainCamera : IStatic, ICamera
+    {
+        LayerMask Mask { get; }
+    }
+}

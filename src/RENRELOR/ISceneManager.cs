@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface ISceneManager : IStatic
+    {
+        MapInfo CurrentMap { get; }
+    }
+}

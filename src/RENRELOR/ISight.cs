@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RENRELOR
+{
+    public interface ISight : ISubscriber
+    {
+        Vector3 Position { get; }
+    }
+}

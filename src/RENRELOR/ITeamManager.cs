@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface ITeamManager : IStatic
+    {
+        void UnitAimed(IUnitBehaviour target, bool byMine);
+    }
+}

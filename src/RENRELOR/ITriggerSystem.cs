@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface ITriggerSystem : IStatic
+    {
+        void TriggerApplied(Message message, object[] parameters);
+    }
+}

@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public class MapInfo
+    {
+        public int ID { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's RuntimePlatform.
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        LinuxPlayer,
+        Android,
+        IPhonePlayer
+    }
+}
