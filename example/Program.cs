@@ -4,5 +4,6 @@ public static class Program
     {
         EditorTools.Run();
         Battle.Run();
+        Menus.Run();
     }
 }

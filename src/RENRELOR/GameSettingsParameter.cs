@@ -6,6 +6,10 @@ namespace RENRELOR
         QualityLevel,
         ClippingPlanes,
         JoystickSens,
-        CameraLock
+        CameraLock,
+        MasterVolume,
+        EffectsVolume,
+        MusicVolume,
+        SpeechVolume
     }
 }

@@ -4,5 +4,7 @@ namespace RENRELOR
     {
         LevelCalculator LevelCalculator { get; }
         bool BattleTutorialCompleted { get; set; }
+        string PlayerName { get; }
+        string Region { get; }
     }
 }

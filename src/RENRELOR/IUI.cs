@@ -2,6 +2,7 @@ namespace RENRELOR
 {
     public interface IUI : IStatic
     {
+        bool IsSteam { get; }
         void EnableListener(bool value);
     }
 }

@@ -11,5 +11,7 @@ namespace RENRELOR
 
         public LevelCalculator LevelCalculator { get { return levelCalculator; } }
         public bool BattleTutorialCompleted { get; set; }
+        public string PlayerName { get { return ProfileInfo.PlayerName; } }
+        public string Region { get; set; }
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TelroNo;
 using UnityEngine.UI;
-using TelroNo.LiteralKeys;
 
 namespace RENRELOR
 {

@@ -12,6 +12,7 @@ namespace RENRELOR
         public static IBattleController BattleController { get { return Get<IBattleController>(StaticType.BattleController); } }
         public static IConnector Connector { get { return Get<IConnector>(StaticType.Connector); } }
         public static IGameManager GameManager { get { return Get<IGameManager>(StaticType.GameManager); } }
+        public static ILocalization Localization { get { return Get<ILocalization>(StaticType.Localization); } }
         public static IMainCamera MainCamera { get { return Get<IMainCamera>(StaticType.MainCamera); } }
         public static IOptions Options { get { return Get<IOptions>(StaticType.Options); } }
         public static IUI UI { get { return Get<IUI>(StaticType.UI); } }

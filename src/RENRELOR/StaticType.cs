@@ -12,6 +12,7 @@ namespace RENRELOR
         GameController,
         GameManager,
         Input,
+        Localization,
         MainCamera,
         MainData,
         Master,

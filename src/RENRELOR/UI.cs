@@ -7,6 +7,7 @@ namespace RENRELOR
     {
         public override StaticType StaticType { get { return StaticType.UI; } }
 
+        public bool IsSteam { get; set; }
         public bool ListenerEnabled { get; private set; } = true;
 
         public void EnableListener(bool value)

@@ -13,15 +13,16 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name)
+        public GameObject(string name, params Type[] componentTypes)
         {
             this.name = name;
             tag = "Untagged";
             activeSelf = true;
-            Transform t = new Transform();
+            Transform t = componentTypes.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
             t.gameObject = this;
             components.Add(t);
             Host.Register(this);
+            foreach (Type type in componentTypes.Where(c => c != typeof(RectTransform))) AddComponent(type);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
@@ -68,6 +69,11 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
                 if (b.isActiveAndEnabled) Host.Call(b, methodName, value);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
         }
 
         public T GetComponent<T>()

@@ -91,7 +91,16 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, string name, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(name);
+            RectTransform rect = source.transform as RectTransform;
+            GameObject copy = rect == null ? new GameObject(name) : new GameObject(name, typeof(RectTransform));
+            if (rect != null)
+            {
+                RectTransform copyRect = (RectTransform)copy.transform;
+                copyRect.sizeDelta = rect.sizeDelta;
+                copyRect.anchorMin = rect.anchorMin;
+                copyRect.anchorMax = rect.anchorMax;
+                copyRect.pivot = rect.pivot;
+            }
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.activeSelf = source.activeSelf;
@@ -117,15 +126,54 @@ namespace UnityEngine
         static void Remap(Object clone, Dictionary<Object, Object> map)
         {
             if (!(clone is Component) || clone is Transform) return;
-            for (Type t = clone.GetType(); t != typeof(Component); t = t.BaseType)
+            CopyFields(clone, typeof(Component), map);
+        }
+
+        static void CopyFields(object target, Type upTo, Dictionary<Object, Object> map)
+        {
+            for (Type t = target.GetType(); t != upTo && t != null; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    Object value = f.GetValue(clone) as Object;
-                    Object mapped;
-                    if (!ReferenceEquals(value, null) && map.TryGetValue(value, out mapped)) f.SetValue(clone, mapped);
+                    f.SetValue(target, Copy(f.GetValue(target), map));
                 }
             }
+        }
+
+        // Lists, arrays, dictionaries and the game's own serializable classes are copied, as
+        // Unity's serialization does; references into the copied hierarchy point at the copies.
+        static object Copy(object value, Dictionary<Object, Object> map)
+        {
+            if (value == null || value is string || value.GetType().IsValueType || value is Delegate) return value;
+            Object asset = value as Object;
+            if (!ReferenceEquals(asset, null))
+            {
+                Object mapped;
+                return map.TryGetValue(asset, out mapped) ? mapped : asset;
+            }
+            if (value is Array)
+            {
+                Array source = (Array)value;
+                Array copy = Array.CreateInstance(source.GetType().GetElementType(), source.Length);
+                for (int i = 0; i < source.Length; i++) copy.SetValue(Copy(source.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is System.Collections.IDictionary)
+            {
+                System.Collections.IDictionary copy = (System.Collections.IDictionary)Activator.CreateInstance(value.GetType());
+                foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)value) copy[e.Key] = Copy(e.Value, map);
+                return copy;
+            }
+            if (value is System.Collections.IList && value.GetType().IsGenericType)
+            {
+                System.Collections.IList copy = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in (System.Collections.IList)value) copy.Add(Copy(item, map));
+                return copy;
+            }
+            if (value.GetType().Assembly == typeof(object).Assembly || value.GetType().Assembly == typeof(Object).Assembly) return value;
+            object clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+            CopyFields(clone, typeof(object), map);
+            return clone;
         }
 
         internal object ShallowCopy()

@@ -24,6 +24,11 @@ namespace UnityEngine
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
 
+        public Transform Find(string name)
+        {
+            return children.FirstOrDefault(c => c.name == name);
+        }
+
         public Transform GetChild(int index)
         {
             return children[index];

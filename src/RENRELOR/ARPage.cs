@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public enum ARPage
+    {
+        DailyBonus,
+        Ranks,
+        Social
+    }
+}

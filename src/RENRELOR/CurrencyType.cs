@@ -1,0 +1,9 @@
+namespace RENRELOR
+{
+    public enum CurrencyType
+    {
+        Exp,
+        Gold,
+        Silver
+    }
+}

@@ -1,0 +1,14 @@
+namespace RENRELOR
+{
+    public class CurrencyValue
+    {
+        public CurrencyValue(CurrencyType type, float amount)
+        {
+            Type = type;
+            Amount = amount;
+        }
+
+        public CurrencyType Type { get; private set; }
+        public float Amount { get; private set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RENRELOR
+{
+    public class DailyAwards : IUIDailyAwards
+    {
+        public List<IUIDailyBonus> Days { get; set; }
+    }
+}

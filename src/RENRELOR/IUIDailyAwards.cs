@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace RENRELOR
+{
+    public interface IUIDailyAwards
+    {
+        List<IUIDailyBonus> Days { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public interface IUIDailyBonus
+    {
+        bool Current { get; }
+        PSYParams ToParam();
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public interface IUIStatItem
+    {
+        string Parameter { get; }
+        int ValueInt { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public enum PSYEvent
+    {
+        LanguageChanged,
+        SettingsChanged
+    }
+}

@@ -1,0 +1,26 @@
+using System.Linq;
+using UnityEngine;
+
+namespace RENRELOR
+{
+    public static class PSYGUI
+    {
+        /// <summary>
+        /// Options applies the event first, then every live controller handles it.
+        /// </summary>
+        public static void Event(PSYEvent e, PSYParams param)
+        {
+            Options options = StaticType.Options.Instance<Options>();
+            if (options != null) options.PSYEventHandler(e, param);
+            foreach (PSYController controller in Object.FindObjectsOfType<PSYController>().ToList())
+            {
+                if (controller != null) controller.PSYEventHandler(e, param);
+            }
+        }
+
+        public static string Localize(string key)
+        {
+            return StaticContainer.Localization == null ? key : StaticContainer.Localization.Localize(key);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelroNo
+{
+    public static class PSYAnimation
+    {
+        public enum Type
+        {
+            Size
+        }
+    }
+}

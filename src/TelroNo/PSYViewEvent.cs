@@ -1,0 +1,10 @@
+namespace TelroNo
+{
+    public enum PSYViewEvent
+    {
+        Click,
+        MouseDown,
+        MouseIn,
+        MouseOut
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelroNo
+{
+    public enum SettingsTab
+    {
+        Main,
+        Graphics,
+        Markers,
+        Sound
+    }
+}

@@ -1,0 +1,6 @@
+namespace TelroNo
+{
+    public enum SocialType
+    {
+    }
+}

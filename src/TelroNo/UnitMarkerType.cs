@@ -1,0 +1,12 @@
+namespace TelroNo
+{
+    public enum UnitMarkerType
+    {
+        Nick,
+        Flag,
+        HP,
+        Level,
+        Class,
+        UnitName
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's TextAnchor.
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft,
+        MiddleCenter
+    }
+}
