@@ -5,5 +5,6 @@ public static class Program
         EditorTools.Run();
         Battle.Run();
         Menus.Run();
+        Bank.Run();
     }
 }

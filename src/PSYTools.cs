@@ -27,6 +27,11 @@ public static class PSYTools
         return color;
     }
 
+    public static List<T> EnumToObjectList<T>(Type enumType)
+    {
+        return Enum.GetValues(enumType).Cast<T>().ToList();
+    }
+
     public static PSYParams ToParam(object value)
     {
         return PSYParams.New(value);

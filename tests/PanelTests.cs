@@ -53,14 +53,14 @@ public class PanelTests
     {
         PanelTitle title = PSYPrefabs.Instantiate("PanelTitle", null) as PanelTitle;
         title.gameObject.SetActive(true);
-        title.Set(PSYParams.New(typeof(ARPage), 1, new List<int> { 2 }));
+        title.Set(PSYParams.New(typeof(WindowShowCause), 1, new List<int> { 2 }));
         Host.Step(0.1f);
         title.Setup(PSYParams.New(new List<int> { 0, 5, 0 }, new List<int> { 0, 1, 2 }));
         title.view.Open();
         Host.Frames(8, 0.1f);
 
-        Assert.Equal(new[] { "UI_Tab_ARPage_DailyBonus", "UI_Tab_ARPage_Ranks", "UI_Tab_ARPage_Social" }, title.items.Select(i => UITest.Widget(i, "Text")));
-        Assert.Equal(new[] { "ARPage_DailyBonus", "ARPage_Ranks", "ARPage_Social" }, title.items.Select(i => ((Sprite)UITest.Widget(i, "Icon")).name));
+        Assert.Equal(new[] { "UI_Tab_WindowShowCause_UnitSelection", "UI_Tab_WindowShowCause_UserInput", "UI_Tab_WindowShowCause_BattleEnd" }, title.items.Select(i => UITest.Widget(i, "Text")));
+        Assert.Equal(new[] { "WindowShowCause_UnitSelection", "WindowShowCause_UserInput", "WindowShowCause_BattleEnd" }, title.items.Select(i => ((Sprite)UITest.Widget(i, "Icon")).name));
         Assert.Equal(new[] { -300f, 0f, 300f }, title.items.Select(i => i.Rect.anchoredPosition3D.x));
         Assert.Equal(300, title.items[0].Rect.sizeDelta.x);
         Assert.Equal(new[] { 150f, -150f }, UITest.Children(title).Where(c => c.item == PSYItem.TitleSeparator).Select(s => s.Rect.anchoredPosition3D.x));

@@ -3,6 +3,8 @@ namespace RENRELOR
     public enum ARPage
     {
         DailyBonus,
+        Donation,
+        Hangar,
         Ranks,
         Social
     }

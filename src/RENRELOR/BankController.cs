@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Message = OnMessage;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 using Debug = UnityEngine.Debug;
@@ -328,10 +327,10 @@ namespace RENRELOR
                     item.SetStock(true);
                     item.SetDurationDiff(dictVips[item.StringID].Duration);
                     item.SetCurrencyStockPrice(CurrencyType.Exp, dictVips[item.StringID].Duration);
-                    // Every operand here is an integer, so each division truncates before the
-                    // result becomes a float. With vipSeconds 604800 (7 days) and Duration 14, the
-                    // result is (14 - 7) / 7 = 1. With Duration 10, it is 3 / 7 = 0.
-                    float bonus = ((dictVips[item.StringID].Duration) - (item.vipSeconds / 86400)) / (item.vipSeconds / 86400);
+                    // The bonus is the extra days over the product's days. With vipSeconds 604800
+                    // (7 days) and Duration 14, the result is (14 - 7) / 7 = 1. With Duration 10,
+                    // it is 3 / 7, about 0.43.
+                    float bonus = ((dictVips[item.StringID].Duration) - (item.vipSeconds / 86400f)) / (item.vipSeconds / 86400f);
                     item.SetCurrencyBonusContent(CurrencyType.Exp, bonus);
                 }
 
@@ -450,7 +449,7 @@ namespace RENRELOR
                             }
                             // The UI stays locked until a DataResponse, validation result or
                             // failure callback unlocks it.
-                            Event(OnMessage.LockUI, true);
+                            Event(Message.LockUI, true);
                             if (item.Type == DonationType.Units)
                             {
                                 PSYGUI.Event(PSYEvent.BuyUnit, PSYTools.ToParam(item.UnitID));
@@ -462,7 +461,7 @@ namespace RENRELOR
                         }
                         else
                         {
-                            Event(OnMessage.LockUI, true);
+                            Event(Message.LockUI, true);
                             BuyProductId(item.StringID);
                         }
                     }
@@ -473,11 +472,13 @@ namespace RENRELOR
                     switch (response)
                     {
                         case DataKey.BuyVip:
-                            Event(OnMessage.LockUI, false);
+                            Event(Message.LockUI, false);
                             result = parameters.Get<bool>(0);
                             if (result)
                             {
-                                // A successful VIP purchase reloads through the loading scene.
+                                // A successful VIP purchase reloads through the loading scene,
+                                // after which the hangar is shown.
+                                vipBought = true;
                                 Loading.GoToLoadingScene();
                             }
                             break;
@@ -551,7 +552,7 @@ namespace RENRELOR
 
         public void BuyVip(string productID)
         {
-            Event(OnMessage.DataRequest, DataType.Server, DataKey.BuyVip, "productCode", productID);
+            Event(Message.DataRequest, DataType.Server, DataKey.BuyVip, "productCode", productID);
         }
 
         public void BuyProductId(string productId)
@@ -705,7 +706,7 @@ namespace RENRELOR
             Debug.Log(string.Format("TF: OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
 
             // Trackers & Loggers
-            IAppsFlyerImpl afTracker = RENRELOR.StaticType.UI.Instance<IAppsFlyerImpl>();
+            IAppsFlyerImpl afTracker = RENRELOR.StaticType.AppsFlyer.Instance<IAppsFlyerImpl>();
             string afEvent = "purchase_failed";
 
             // Set the af trackers parameters
@@ -740,7 +741,7 @@ namespace RENRELOR
             OnPurchasedEvent(iapPayment);
 
             // Trackers & Loggers
-            IAppsFlyerImpl afTracker = RENRELOR.StaticType.UI.Instance<IAppsFlyerImpl>();
+            IAppsFlyerImpl afTracker = RENRELOR.StaticType.AppsFlyer.Instance<IAppsFlyerImpl>();
             string afEvent = "af_purchase";
 
             // Set the af trackers parameters
@@ -769,7 +770,7 @@ namespace RENRELOR
             Debug.Log("TF: Purchase failed: " + iapPayment.product.definition.id);
 
             // Trackers & Loggers
-            IAppsFlyerImpl afTracker = RENRELOR.StaticType.UI.Instance<IAppsFlyerImpl>();
+            IAppsFlyerImpl afTracker = RENRELOR.StaticType.AppsFlyer.Instance<IAppsFlyerImpl>();
             string afEvent = "purchase_not_validated";
 
             // Set the af trackers parameters

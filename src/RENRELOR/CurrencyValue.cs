@@ -10,5 +10,15 @@ namespace RENRELOR
 
         public CurrencyType Type { get; private set; }
         public float Amount { get; private set; }
+
+        public CurrencyValue Clone()
+        {
+            return new CurrencyValue(Type, Amount);
+        }
+
+        public void SetAmount(float amount)
+        {
+            Amount = amount;
+        }
     }
 }

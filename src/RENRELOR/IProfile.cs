@@ -6,5 +6,6 @@ namespace RENRELOR
         bool BattleTutorialCompleted { get; set; }
         string PlayerName { get; }
         string Region { get; }
+        Balance Balance { get; }
     }
 }

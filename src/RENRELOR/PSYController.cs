@@ -140,6 +140,7 @@ namespace RENRELOR
 
         protected virtual void OnChildSelect(PSYViewEventArgs e, bool selected)
         {
+            if (parent != null) parent.OnChildSelect(e, selected);
         }
 
         protected virtual void OnChildMouseIn(PSYViewEventArgs e)

@@ -2,7 +2,9 @@ namespace RENRELOR
 {
     public enum PSYEvent
     {
+        BuyUnit,
         LanguageChanged,
-        SettingsChanged
+        SettingsChanged,
+        UnitBought
     }
 }

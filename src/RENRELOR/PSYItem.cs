@@ -10,6 +10,7 @@ namespace RENRELOR
         Tab,
         TabRating,
         TitleSeparator,
-        Toggle
+        Toggle,
+        Donation
     }
 }

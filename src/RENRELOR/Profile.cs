@@ -13,5 +13,6 @@ namespace RENRELOR
         public bool BattleTutorialCompleted { get; set; }
         public string PlayerName { get { return ProfileInfo.PlayerName; } }
         public string Region { get; set; }
+        public Balance Balance { get; } = new Balance();
     }
 }

@@ -12,5 +12,13 @@ namespace RENRELOR
         public static long playerId { get; set; }
         public static bool IsPlayerVip { get; set; }
         public static Clan Clan { get; set; }
+
+        /// <summary>
+        /// Hands the profile to the data handler, which saves it on the server.
+        /// </summary>
+        public static void SaveToServer()
+        {
+            StaticType.DataHandler.Instance().Reaction(Message.DataRequest, DataType.Server, "saveProfile");
+        }
     }
 }

@@ -2,6 +2,8 @@ namespace RENRELOR
 {
     public enum StaticType
     {
+        AppsFlyer,
+        Bank,
         BaseDispatcher,
         BattleController,
         BattleServer,
@@ -9,6 +11,7 @@ namespace RENRELOR
         CollidersContainer,
         Connector,
         Console,
+        DataHandler,
         GameController,
         GameManager,
         Input,
@@ -23,6 +26,7 @@ namespace RENRELOR
         SceneManager,
         SocialSettings,
         Statistics,
+        Store,
         TeamManager,
         TimeDispatcher,
         TriggerSystem,

@@ -19,6 +19,8 @@ namespace RENRELOR
         public string Name { get; private set; }
         public Status Status { get; set; }
         public bool IsDestroyed { get; set; }
+        public float SalePercent { get; set; }
+        public CurrencyValue CurrentPrice { get; set; }
         public UnitSettings Settings { get; private set; }
         public UnitUpgrades Upgrades { get; private set; }
     }

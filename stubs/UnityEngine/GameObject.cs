@@ -8,6 +8,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
+        internal bool asset;
 
         public GameObject() : this("New Game Object")
         {

@@ -56,6 +56,11 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
+        // A scene load does not unload objects in this stand-in, so every object already lives on.
+        public static void DontDestroyOnLoad(Object target)
+        {
+        }
+
         public static void Destroy(Object obj)
         {
             Host.destroyQueue.Add(obj);
@@ -103,7 +108,7 @@ namespace UnityEngine
             }
             copy.tag = source.tag;
             copy.layer = source.layer;
-            copy.activeSelf = source.activeSelf;
+            copy.activeSelf = source.activeSelf || source.asset;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public class BankOffers
+    {
+        public string stringID;
+        public CurrencyValue price;
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENRELOR
+{
+    public enum DataKey
+    {
+        BuyUnit,
+        BuyVip,
+        GetBankItems,
+        SellUnit
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public enum DataType
+    {
+        Server,
+        UI
+    }
+}

@@ -1,0 +1,12 @@
+namespace RENRELOR
+{
+    public enum DonationType
+    {
+        Sale,
+        Premium,
+        Gold,
+        Silver,
+        Units,
+        Actions
+    }
+}

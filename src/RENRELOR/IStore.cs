@@ -1,0 +1,7 @@
+namespace RENRELOR
+{
+    public interface IStore : IStatic
+    {
+        void NotEnoughMoney(CurrencyValue missing);
+    }
+}

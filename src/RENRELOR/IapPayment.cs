@@ -1,0 +1,16 @@
+using UnityEngine.Purchasing;
+
+namespace RENRELOR
+{
+    public class IapPayment
+    {
+        public Product product;
+        public string receipt;
+
+        public IapPayment(Product product, string receipt)
+        {
+            this.product = product;
+            this.receipt = receipt;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RENRELOR
+{
+    public static class Loading
+    {
+        public static void GoToLoadingScene()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Loading");
+        }
+    }
+}

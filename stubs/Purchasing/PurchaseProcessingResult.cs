@@ -1,0 +1,9 @@
+// Stand-in for Unity IAP's PurchaseProcessingResult.
+namespace UnityEngine.Purchasing
+{
+    public enum PurchaseProcessingResult
+    {
+        Complete,
+        Pending
+    }
+}
