@@ -88,8 +88,7 @@ namespace RENRELOR
         /// </summary>
         private void CheckRetension(int enters)
         {
-            // Reads a flag that nothing in this class sets, so the event goes out on every
-            // qualifying launch.
+            // The flag is set once the event went out, so it is sent only once.
             bool sended = PlayerPrefs.GetInt("RetensionSended", 0) == 1;
             if (sended)
                 return;
@@ -104,6 +103,7 @@ namespace RENRELOR
                         {
                             { "player_id", StaticType.Profile.Instance<IProfile>().ID.ToString() }
                         });
+            PlayerPrefs.SetInt("RetensionSended", 1);
         }
     }
 }

@@ -2,5 +2,7 @@ namespace RENRELOR
 {
     public enum AssetBundleType
     {
+        Sounds,
+        Effects
     }
 }

@@ -147,8 +147,12 @@ namespace RENRELOR
     {
       for (int i = 0; i < bundles.Length; i++)
       {
-        // Bundles that already hold an AssetBundle are not downloaded again, but they are still
-        // registered in the lookup.
+        // Bundles that already hold an AssetBundle are not loaded again, but they are still
+        // registered in the lookup. A bundle in a local file is not downloaded.
+        if (bundles[i].Bundle == null)
+        {
+          bundles[i].Bundle     = LoadFromFile(bundles[i].Path);
+        }
         if (bundles[i].Bundle == null)
         {
           // Downloads run one at a time, each finishing before the next starts.
@@ -256,7 +260,7 @@ namespace RENRELOR
       CheckComplete();
       if (debug)
       {
-        Debug.LogErrorFormat("Loading done! asset from server '{0}', '{1}'".RichString("color:green"), bundleData.Type, path);
+        Debug.LogErrorFormat("Loading done! asset from server '{0}', '{1}'".FormatString("color:green"), bundleData.Type, path);
       }
     }
 

@@ -7,5 +7,6 @@ namespace RENRELOR
         string PlayerName { get; }
         string Region { get; }
         Balance Balance { get; }
+        long ID { get; }
     }
 }

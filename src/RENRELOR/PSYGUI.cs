@@ -18,6 +18,16 @@ namespace RENRELOR
             }
         }
 
+        public static readonly System.Collections.Generic.Dictionary<string, string> DebugLines = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>
+        /// A line of the debug overlay, kept by its key.
+        /// </summary>
+        public static void Debug(string key, string value)
+        {
+            DebugLines[key] = value;
+        }
+
         public static string Localize(string key)
         {
             return StaticContainer.Localization == null ? key : StaticContainer.Localization.Localize(key);

@@ -3,6 +3,7 @@ namespace RENRELOR
     public enum PSYWindow
     {
         EndBattle,
+        Loader,
         UnitSelection
     }
 }

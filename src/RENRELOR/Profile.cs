@@ -14,5 +14,6 @@ namespace RENRELOR
         public string PlayerName { get { return ProfileInfo.PlayerName; } }
         public string Region { get; set; }
         public Balance Balance { get; } = new Balance();
+        public long ID { get { return ProfileInfo.playerId; } }
     }
 }

@@ -2,7 +2,9 @@ namespace RENRELOR
 {
     public enum StaticType
     {
+        Analytics,
         AppsFlyer,
+        AssetBundlesLoader,
         Bank,
         BaseDispatcher,
         BattleController,
@@ -12,6 +14,7 @@ namespace RENRELOR
         Connector,
         Console,
         DataHandler,
+        DevelopmentData,
         GameController,
         GameManager,
         Input,
@@ -24,6 +27,7 @@ namespace RENRELOR
         PlayerListController,
         Profile,
         SceneManager,
+        ServerList,
         SocialSettings,
         Statistics,
         Store,

@@ -1,0 +1,6 @@
+namespace RENRELOR
+{
+    public interface IAnalytics : IStatic
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace RENRELOR
+{
+    public interface IDevelopmentData : IStatic
+    {
+        bool DebugOn { get; }
+        string Platform { get; }
+    }
+}
