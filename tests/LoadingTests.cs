@@ -37,7 +37,9 @@ public class LoadingTests
             Assert.Equal(new[] { "/3/LinuxPlayer/sounds.bundle", "/3/LinuxPlayer/effects.bundle" }, server.Requested);
             Assert.Equal(PSYWindow.Loader, StaticType.UI.Instance<UI>().Window);
             float[] progress = events.Of(Message.PreLoading).Where(p => p[0] is string).Select(p => (float)p[1]).ToArray();
-            Assert.True(progress.Length > 1 && progress.First() > 0 && progress.Last() > progress.First() && progress.Last() < 0.5f);
+            Assert.True(progress.Length > 1);
+            Assert.Equal(progress.OrderBy(p => p), progress);
+            Assert.InRange(progress.Last(), 0.01f, 0.5f);
             Assert.Equal(new object[] { true, 1f }, events.Of(Message.PreLoading).Last());
             Assert.True(loader.Loaded);
             Assert.Equal("Boom!", loader.Get<TextAsset>(AssetBundleType.Sounds, "Sounds/SHOT").text);
