@@ -17,7 +17,7 @@ public static class PhotonNetwork
     public static bool CreateRoom(string roomName)
     {
         player = new PhotonPlayer(1);
-        room = new Room(roomName);
+        room = new Room();
         room.players.Add(player);
         room.masterClientId = player.ID;
         return true;
@@ -28,10 +28,5 @@ public static class PhotonNetwork
         if (room == null) return false;
         room.masterClientId = masterClientPlayer.ID;
         return true;
-    }
-
-    public static void LeaveRoom()
-    {
-        room = null;
     }
 }

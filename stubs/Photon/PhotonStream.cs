@@ -11,7 +11,6 @@ public class PhotonStream
     }
 
     public bool isWriting { get; internal set; }
-    public bool isReading { get { return !isWriting; } }
 
     public void SendNext(object obj)
     {

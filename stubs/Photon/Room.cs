@@ -6,13 +6,11 @@ public class Room
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
     internal int masterClientId;
 
-    public Room(string name)
+    public Room()
     {
-        Name = name;
         IsOpen = true;
     }
 
-    public string Name { get; private set; }
     public bool IsOpen { get; set; }
     public int PlayerCount { get { return players.Count; } }
 }

@@ -3,7 +3,6 @@ namespace UnityEngine.Purchasing
 {
     public enum AppStore
     {
-        GooglePlay,
-        AppleAppStore
+        GooglePlay
     }
 }
