@@ -64,11 +64,6 @@ namespace RENRELOR
             Event(Message.SettingsChanged, parameter, parameter == GameSettingsParameter.JoystickSens ? (object)value : (int)value);
         }
 
-        public void SetCameraVerticalControl(bool value)
-        {
-            Set("CameraVerticalControl", value ? 1 : 0);
-        }
-
         /// <summary>
         /// The panels' rows: Graphics 0 graphics quality, 1 render distance quality (the far clip
         /// plane is 300 a step), 2 texture level (the texture quality is 3 less it), 3 shadows,
