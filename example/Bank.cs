@@ -93,7 +93,9 @@ public static class Bank
         IProfile profile = StaticContainer.Profile;
         profile.Balance[CurrencyType.Gold].SetAmount(5);
         Buy("silver_1000");
-        Console.WriteLine("Store asked for {0} {1}", StaticType.Store.Instance<Store>().Missing.Amount, StaticType.Store.Instance<Store>().Missing.Type);
+        Host.Frames(2, 0.1f);
+        Console.WriteLine("Too little gold opened the {0} page on its {1} tab", ARGUEManager.Current,
+            ((WndDonation)ARGUEManager.Window).title.items.Single(i => i.view.Selected).view.GetWidget("Text").Value);
         profile.Balance[CurrencyType.Silver].SetAmount(1000);
         profile.Balance[CurrencyType.Gold].SetAmount(100);
         Buy("Tiger");

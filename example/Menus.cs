@@ -34,6 +34,8 @@ public static class Menus
         nick.input.text = "Ace";
         nick.ChangeValue();
         Console.WriteLine("Typed 'Ace': confirm disabled {0}", nick.button.view.Disabled);
+        nick.button.view.Perform(PSYViewEvent.MouseDown);
+        Console.WriteLine("Pressed the disabled confirm: player name {0}", options.PlayerName);
         nick.input.text = "Ace of tanks";
         nick.ChangeValue();
         nick.button.view.Perform(PSYViewEvent.MouseDown);

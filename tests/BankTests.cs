@@ -43,6 +43,13 @@ public class BankTests
         StaticType.UI.Instance().Event(Message.BankBuyProductId, Item(name));
     }
 
+    static object OpenedTab()
+    {
+        Host.Frames(2, 0.1f);
+        Assert.Equal(ARPage.Donation, ARGUEManager.Current);
+        return UITest.Widget(((WndDonation)ARGUEManager.Window).title.items.Single(i => i.view.Selected), "Text");
+    }
+
     [Fact]
     public void TheItemsComeFromUnitsProductsOffersAndVipsAndTheStore()
     {
@@ -83,7 +90,10 @@ public class BankTests
         bank.Reaction(Message.ProfileUpdated);
         StaticContainer.Profile.Balance[CurrencyType.Silver].SetAmount(300);
         Buy("Tiger");
-        Assert.Equal(new object[] { CurrencyType.Silver, 450f }, new object[] { StaticType.Store.Instance<Store>().Missing.Type, StaticType.Store.Instance<Store>().Missing.Amount });
+        Assert.Equal("UI_Donation_Silver", OpenedTab());
+        StaticContainer.Profile.Balance[CurrencyType.Gold].SetAmount(5);
+        Buy("silver_1000");
+        Assert.Equal("UI_Donation_Gold", OpenedTab());
         Assert.Equal(750, Item("Tiger").Price.Amount);
         Assert.Empty(events.Of(Message.LockUI));
 

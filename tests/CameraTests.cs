@@ -173,8 +173,15 @@ public class CameraTests
         mine.Weapon.Event(Message.WeaponUsed);
         Assert.Equal(61, camera.Camera.fieldOfView);
         Assert.Equal(before.z - 2.5f, camera.Camera.transform.localPosition.z, 3);
-        Host.Frames(4, 0.1f);
+        Host.Frames(3, 0.1f);
         Assert.Equal(60, camera.Camera.fieldOfView);
+        Assert.True(camera.Camera.transform.localPosition.z <= before.z + 0.001f);
+
+        UnityEngine.Input.PressButton("Zoom");
+        Host.Frames(4, 0.1f);
+        mine.Weapon.Event(Message.WeaponUsed);
+        Host.Frames(3, 0.1f);
+        Assert.Equal(30, camera.Camera.fieldOfView);
     }
 
     [Fact]

@@ -55,7 +55,9 @@ public class MasterTests
         float timer = master.Timer.Current;
         Host.Frames(5, 1f);
         Assert.Equal(timer, master.Timer.Current);
-        PhotonNetwork.SetMasterClient(PhotonNetwork.player);
+        PhotonServer.RemovePlayer(other);
+        Host.Frames(5, 1f);
+        Assert.Equal(timer + 5, master.Timer.Current, 2);
     }
 
     [Fact]

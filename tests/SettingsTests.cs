@@ -68,12 +68,14 @@ public class SettingsTests
         Assert.Equal("UI_SaveAccount", UITest.Widget(main.lines[4].item, "Text"));
         Assert.Equal("*UI_TurnOn UI_Important UI_TurnOff", Picker(main.lines[3].item));
 
-        foreach (string typed in new[] { "Ace", "Player" })
+        foreach (string typed in new[] { "Player", "Ace" })
         {
             nick.input.text = typed;
             nick.ChangeValue();
             Assert.True(nick.button.view.Disabled);
         }
+        nick.button.view.Perform(PSYViewEvent.MouseDown);
+        Assert.Equal("Player", options.PlayerName);
         nick.input.text = "Ace of tanks";
         nick.ChangeValue();
         Assert.False(nick.button.view.Disabled);

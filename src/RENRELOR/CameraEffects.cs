@@ -15,6 +15,8 @@ namespace RENRELOR
         private float time = 0.3f;
 
         private ICamera camera;
+        private float shotView;
+        private Vector3 shotPosition;
 
         public string Description
         {
@@ -47,11 +49,12 @@ namespace RENRELOR
         {
             Transform kicked = camera.Camera.transform;
             Vector3 kick = Vector3.back * effectPoint;
-            kicked.localPosition += kick;
-            camera.Camera.fieldOfView += effectFOV;
+            shotPosition = kicked.localPosition += kick;
+            shotView = camera.Camera.fieldOfView += effectFOV;
             yield return new WaitForSeconds(t);
-            camera.Camera.fieldOfView -= effectFOV;
-            kicked.localPosition -= kick;
+            // What the follow or the zoom has set since stays; only an untouched kick is taken off.
+            if (camera.Camera.fieldOfView == shotView) shotView = camera.Camera.fieldOfView -= effectFOV;
+            if (kicked.localPosition == shotPosition) shotPosition = kicked.localPosition -= kick;
         }
 
         private void Start()

@@ -128,7 +128,7 @@ namespace RENRELOR
         /// </summary>
         public void Perform(PSYViewEvent e, bool animate = true, bool silent = false)
         {
-            if (Disabled && e == PSYViewEvent.Click) return;
+            if (Disabled && (e == PSYViewEvent.Click || e == PSYViewEvent.MouseDown)) return;
             if (e == PSYViewEvent.Click)
             {
                 if (toggle) SetSelected(!Selected);

@@ -7,11 +7,13 @@ namespace RENRELOR
     {
         public override StaticType StaticType { get { return StaticType.Store; } }
 
-        public CurrencyValue Missing { get; private set; }
+        void Start()
+        {
+            AddSubscriber(StaticType.Bank.Instance());
+        }
 
         public void NotEnoughMoney(CurrencyValue missing)
         {
-            Missing = missing;
             Event(Message.DataRequest, DataType.UI, DataKey.GetBankItems, true, missing.Type == CurrencyType.Gold ? DonationType.Gold : DonationType.Silver);
         }
     }

@@ -18,6 +18,7 @@ public static class PhotonServer
     public static void RemovePlayer(PhotonPlayer player)
     {
         PhotonNetwork.room.players.Remove(player);
+        if (PhotonNetwork.room.masterClientId == player.ID) PhotonNetwork.room.masterClientId = PhotonNetwork.room.players.Min(p => p.ID);
         Send("OnPhotonPlayerDisconnected", player);
     }
 
