@@ -72,6 +72,10 @@ public class AimingTests
         Assert.Equal(ahead.transform.position + Vector3.up, mine.AimingBehaviour.AimPoint.point);
         Assert.Equal(new[] { mine.Data.playerId, 9 }, new[] { aimed.Last().int1, aimed.Last().int2 });
         Assert.True(aimed.Last().bool1);
+
+        ((AimingBehaviour)mine.AimingBehaviour).ShotPoint = null;
+        Host.Step(0.1f);
+        Assert.Same(ahead, mine.AimingBehaviour.AimPoint.Target);
     }
 
     [Fact]

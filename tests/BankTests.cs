@@ -200,6 +200,9 @@ public class DonationWindowTests
         Assert.Equal(new Vector2(960, 0), window.group.GetComponent<RectTransform>().anchoredPosition);
         ItemDonation vip = Items(window).Single();
         UITest.Click(vip);
+        Host.Step(0.1f);
+        UITest.Click(vip);
+        Host.Step(0.1f);
         Assert.Equal("Donation_vip_7", UITest.Widget(window.parameters, "Title"));
         UnityEngine.UI.Text[] lines = window.parameters.GetComponentsInChildren<UnityEngine.UI.Text>().Where(t => t.name.StartsWith("DonationLine")).ToArray();
         Assert.Equal(new[] { "VIP 7 d", "Bonus 0.42857143" }, lines.Select(l => l.text));

@@ -77,6 +77,7 @@ public class CameraTests
     {
         VehicleController a = TestBattle.Enemy(7, new Vector3(0, 0, 30));
         VehicleController b = TestBattle.Enemy(8, new Vector3(0, 0, 60));
+        TestBattle.Enemy(9, new Vector3(0, 0, 90)).enabled = false;
         UnityEngine.Input.PressButton("Spectator");
         Host.Step(0.1f);
         Assert.Same(mine, camera.CurrentTarget);

@@ -99,7 +99,7 @@ public class PanelTests
     [Fact]
     public void TheDailyBonusWindowScrollsToTodayAndGoesBack()
     {
-        foreach (int today in new[] { 1, 4, 7 })
+        foreach (int today in new[] { 0, 1, 4, 7 })
         {
             ARGUEManager.Layout(ARPage.Social);
             ARGUEManager.Layout(ARPage.DailyBonus, PSYParams.New(new DailyAwards
@@ -111,7 +111,7 @@ public class PanelTests
             ItemDailyBonus[] days = daily.grid.Cast<Transform>().Select(t => t.GetComponent<ItemDailyBonus>()).ToArray();
             Assert.Equal(Enumerable.Range(1, 7).Cast<object>(), days.Select(d => UITest.Widget(d, "Day")));
             Assert.Equal(700f, UITest.Widget(days[6], "Value"));
-            Assert.Equal(today == 1 ? 0 : today == 4 ? 0.5f : 1, daily.sRect.horizontalNormalizedPosition, 3);
+            Assert.Equal(today <= 1 ? 0 : today == 4 ? 0.5f : 1, daily.sRect.horizontalNormalizedPosition, 3);
 
             days[today == 7 ? 0 : 6].button.view.Select();
             Host.Frames(4, 0.1f);

@@ -93,6 +93,7 @@ namespace RENRELOR
         private void AimingMobile()
         {
             Vector3 ray = ShotPoint == null ? Turret.forward : ShotPoint.forward;
+            Vector3 origin = ShotPoint == null ? Turret.position : ShotPoint.position;
 
             checkingTargets.Clear();
             foreach (VehicleController target in StaticType.BattleController.Instance<IBattleController>().Units.Values)
@@ -101,10 +102,8 @@ namespace RENRELOR
                 if (target.Data == null) continue;
                 if (!target.IsAvailable) continue;
                 if (target.Team == Team) continue;
-                // Uses ShotPoint without a null check, although the line above allows ShotPoint to
-                // be null.
-                if (Vector3.Distance(ShotPoint.position, target.Transform.position) > MaxAimDistance) continue;
-                if (Vector3.Angle(ShotPoint.forward, target.Transform.position - ShotPoint.position) > aimCapture.x) continue;
+                if (Vector3.Distance(origin, target.Transform.position) > MaxAimDistance) continue;
+                if (Vector3.Angle(ray, target.Transform.position - origin) > aimCapture.x) continue;
 
                 checkingTargets.Add(target);
             }
@@ -128,11 +127,11 @@ namespace RENRELOR
                 // Aims one unit above the target's pivot so the line-of-sight ray does not start
                 // at ground level.
                 Vector3 targetShotPos = target.Transform.position + Vector3.up;
-                float distanceFromTarget = Vector3.Distance(ShotPoint.position, targetShotPos);
+                float distanceFromTarget = Vector3.Distance(origin, targetShotPos);
                 RaycastHit hitFromTarget;
                 // A miss means nothing blocks the path, so the aim point is the target's shot
                 // position and the target is taken from the loop.
-                if (!Physics.Raycast(ShotPoint.position, targetShotPos - ShotPoint.position, out hitFromTarget, distanceFromTarget, Unit.CheckObstacleMask))
+                if (!Physics.Raycast(origin, targetShotPos - origin, out hitFromTarget, distanceFromTarget, Unit.CheckObstacleMask))
                 {
                     // If every candidate is blocked, the aim point stays unchanged.
                     newAimPoint = new AimPointInfo(targetShotPos, hitFromTarget, target);

@@ -541,7 +541,8 @@ namespace RENRELOR
                         {
                             num = i + direction;
                         }
-                        if (!unitsByTeam[i].IsAvailable)
+                        // Cycling forward passes over unavailable units just after the target.
+                        if (i == num && !unitsByTeam[i].IsAvailable)
                         {
                             num = i + direction;
                         }

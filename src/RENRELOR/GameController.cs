@@ -121,7 +121,7 @@ namespace RENRELOR
                     ButtonKey button = parameters.Get<ButtonKey>(0);
 					if (button == ButtonKey.Cursor)
 					{
-						// Reads index 0 again, the same slot the button key came from.
+						// The first ButtonMode among the parameters: the one sent after the key.
 						ButtonMode mode = parameters.Get<ButtonMode>(0);
                         switch (mode)
                         {
@@ -447,7 +447,7 @@ namespace RENRELOR
 
 		private void RequestUnitSelectionAfterWait(WindowShowCause cause)
 		{
-			if (cause == WindowShowCause.BattleEnd)
+			if (cause == WindowShowCause.BattleEnd || battleEnded)
 			{
 				return;
 			}
@@ -488,8 +488,7 @@ namespace RENRELOR
 
 		public void RequestUnitSelection(WindowShowCause cause)
 		{
-			// No selection window once the battle has ended; a call made earlier can still open
-			// one after its wait.
+			// No selection window once the battle has ended, here or after the wait for a team.
 			if (battleEnded)
 			{
 				return;

@@ -45,9 +45,10 @@ namespace RENRELOR
             if (cont.view != view || e != PSYAnimationEvent.Enable)
                 return;
 
-            // current stays -1 when no day is flagged Current, so this lookup throws; it runs only
-            // once this view's Enable animation finishes.
-            ScrollTo(items[current], true);
+            // Runs only once this view's Enable animation finishes; with no day flagged Current
+            // there is nothing to scroll to.
+            if (current >= 0)
+                ScrollTo(items[current], true);
         }
 
         private void OnItemSelect(ARController item)

@@ -29,6 +29,7 @@ namespace RENRELOR
 
         [SerializeField]
         UnityEngine.UI.Text linePrefab;
+        private List<UnityEngine.UI.Text> lines = new List<UnityEngine.UI.Text>();
 
         private List<DonationType> types = new List<DonationType>();
 
@@ -162,6 +163,9 @@ namespace RENRELOR
             {
                 case PSYItem.Donation:
                     parameters.view.SetWidget("Title", list[e.index].PremiumTitle);
+                    foreach (var oldLine in lines)
+                        Object.Destroy(oldLine.gameObject);
+                    lines.Clear();
                     for(int i = 0; i < list[e.index].PremiumDescription.Length; i++)
                     {
                         // Each description line goes 60 units below the previous one, starting at
@@ -169,6 +173,7 @@ namespace RENRELOR
                         var line = Object.Instantiate(linePrefab, parameters.transform);
                         line.text = list[e.index].PremiumDescription[i];
                         line.rectTransform.anchoredPosition = new Vector2(0, -130 - 60 * i);
+                        lines.Add(line);
                     }
                     break;
                 default:

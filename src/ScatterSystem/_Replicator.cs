@@ -206,8 +206,8 @@ namespace ScatterSystem
         }
         /// <summary>
         /// Weighted pick. With weights 100 and 300, a roll in [0,400) below 100 picks the first
-        /// prototype. If all weights total 0, Range returns 0 and index runs to Count, which is out
-        /// of range. This method does not reseed the generator.
+        /// prototype. If all weights total 0, Range returns 0 and the last prototype is taken.
+        /// This method does not reseed the generator.
         /// </summary>
         public void DefinePrototypes()
         {
@@ -230,7 +230,7 @@ namespace ScatterSystem
                     index++;
                 }
 
-                r.numPrototype = index;
+                r.numPrototype = Mathf.Min(index, prototypes.Count - 1);
                 r.bound = ToolsHelper.GetBoundHierarhy(prototypes[r.numPrototype].prefab);
             }
         }
@@ -251,7 +251,7 @@ namespace ScatterSystem
             {
                 Replica r = replicas[i];
                 if (!r.visibility) continue;
-                if (prototypes[r.numPrototype].prefab == null)
+                if (r.numPrototype >= prototypes.Count || prototypes[r.numPrototype].prefab == null)
                     continue;
                 r.clone = Instantiate(prototypes[r.numPrototype].prefab, placingTo);
             }

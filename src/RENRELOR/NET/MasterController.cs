@@ -146,8 +146,8 @@ namespace RENRELOR.NET
             ((IMaster)this).DeleteInstance();
             PhotonNetwork.SendMonoMessageTargets.Remove(gameObject);
 			StaticType.UI.RemoveSubscriber(this);
-            // The room is closed only by the master client and only when no players remain.
-            if (PhotonNetwork.isMasterClient && PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount == 0)
+            // The room is closed only by the master client and only when no other players remain.
+            if (PhotonNetwork.isMasterClient && PhotonNetwork.room != null && PhotonNetwork.room.PlayerCount <= 1)
             {
                 PhotonNetwork.room.IsOpen = false;
             }
