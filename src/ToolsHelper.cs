@@ -16,26 +16,26 @@ public static class ToolsHelper
     public static Bounds GetBoundHierarhy(GameObject go)
     {
         Bounds res = new Bounds();
-        var kek = go.GetComponentsInChildren<MeshFilter>().ToList();
-        Bounds currenetBounds = new Bounds();
-        if (kek != null && kek.Count > 0)
+        var meshFilters = go.GetComponentsInChildren<MeshFilter>().ToList();
+        Bounds currentBounds = new Bounds();
+        if (meshFilters != null && meshFilters.Count > 0)
         {
-            res = kek[0].sharedMesh.bounds;
-            foreach(MeshFilter ee in kek.Skip(1))
+            res = meshFilters[0].sharedMesh.bounds;
+            foreach(MeshFilter meshFilter in meshFilters.Skip(1))
             {
-                currenetBounds = ee.sharedMesh.bounds;
+                currentBounds = meshFilter.sharedMesh.bounds;
 
                 res.SetMinMax ( new Vector3
                                 (
-                                    Mathf.Min(res.min.x, currenetBounds.min.x),
-                                    Mathf.Min(res.min.y, currenetBounds.min.y),
-                                    Mathf.Min(res.min.z, currenetBounds.min.z)
+                                    Mathf.Min(res.min.x, currentBounds.min.x),
+                                    Mathf.Min(res.min.y, currentBounds.min.y),
+                                    Mathf.Min(res.min.z, currentBounds.min.z)
                                 ),
                                 new Vector3
                                 (
-                                    Mathf.Max(res.max.x, currenetBounds.max.x),
-                                    Mathf.Max(res.max.y, currenetBounds.max.y),
-                                    Mathf.Max(res.max.z, currenetBounds.max.z)
+                                    Mathf.Max(res.max.x, currentBounds.max.x),
+                                    Mathf.Max(res.max.y, currentBounds.max.y),
+                                    Mathf.Max(res.max.z, currentBounds.max.z)
                                 )
                               );
             }

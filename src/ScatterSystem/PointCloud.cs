@@ -140,11 +140,11 @@ namespace ScatterSystem
         /// </summary>
         bool InBounds(Vector3 point)
         {
-            bool pot = false;
-            pot = point.x < bounds.max.x && point.x > bounds.min.x;
-            pot &= point.y < bounds.max.y && point.y > bounds.min.y;
-            pot &= point.z < bounds.max.z && point.z > bounds.min.z;
-            return pot;
+            bool inside = false;
+            inside = point.x < bounds.max.x && point.x > bounds.min.x;
+            inside &= point.y < bounds.max.y && point.y > bounds.min.y;
+            inside &= point.z < bounds.max.z && point.z > bounds.min.z;
+            return inside;
         }
         /// <summary>
         /// True as soon as the ray from the point to a collider's centre reaches it without hitting
@@ -227,8 +227,8 @@ namespace ScatterSystem
         /// </summary>
         void ArrayScatter(ref MeshFilter mf, float offsetRandom)
         {
-            GameObject goo = new GameObject();
-            MeshCollider mc = goo.AddComponent<MeshCollider>();
+            GameObject colliderObject = new GameObject();
+            MeshCollider mc = colliderObject.AddComponent<MeshCollider>();
             mc.sharedMesh = mf.sharedMesh;
             mc.transform.SetPositionAndRotation(mf.transform.position, mf.transform.rotation);
             mc.transform.localScale = mf.transform.localScale;
@@ -240,7 +240,7 @@ namespace ScatterSystem
             // Halved so the jitter spans ±offsetRandom/2. Offset 5 moves each sample up to 2.5
             // units either way.
             offsetRandom /= 2;
-            Ray ryo = new Ray(Vector3.zero, Vector3.down);
+            Ray ray = new Ray(Vector3.zero, Vector3.down);
             RaycastHit hit;
             float m,n;
             m = bounds.size.x / step;
@@ -256,10 +256,10 @@ namespace ScatterSystem
                     position.x = bounds.min.x + step * x + step/2 + UnityEngine.Random.Range(-offsetRandom,offsetRandom);
                     position.z = bounds.min.z + step * z + step / 2 + UnityEngine.Random.Range(-offsetRandom, offsetRandom); ;
                     position.y = bounds.max.y;
-                    ryo.origin = position;
+                    ray.origin = position;
                     // Rays start at the top of bounds and run its full height, so only the highest
                     // surface in that column inside the box is found.
-                    if(mc.Raycast(ryo, out hit, bounds.size.y))
+                    if(mc.Raycast(ray, out hit, bounds.size.y))
                     {
                         Point p = new Point();
                         p.position = hit.point;
@@ -279,7 +279,7 @@ namespace ScatterSystem
             }
            // The temporary object must be destroyed immediately. Outside play mode a deferred
            // Destroy is not allowed, and the object would stay in the scene.
-           DestroyImmediate(goo);
+           DestroyImmediate(colliderObject);
         }
         /// <summary>
         /// Iterates backwards so RemoveAt does not shift points still to be checked.
