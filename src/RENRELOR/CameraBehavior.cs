@@ -32,7 +32,7 @@ namespace RENRELOR
         private Clamper verticalAngles = new Clamper(-30f, -30f, 60f);
 
         [SerializeField]
-        private LayerMask mask = (LayerMask)0;
+        private LayerMask mask = 0;
 
         [SerializeField]
         private CameraStateSettings[] stateSettings;
@@ -144,10 +144,10 @@ namespace RENRELOR
         }
 
         /// <summary>
-        /// Look sensitivity always comes from the settings entry with key 2, whatever the current
-        /// state. That entry must exist or the lookup throws KeyNotFoundException.
+        /// Look sensitivity always comes from the Default state's settings entry, whatever the
+        /// current state. That entry must exist or the lookup throws KeyNotFoundException.
         /// </summary>
-        private Vector2 ControlSensitivity => StateSettings[2].ControlSensitivity * controlSensitivityFactor;
+        private Vector2 ControlSensitivity => StateSettings[(int)CameraState.Default].ControlSensitivity * controlSensitivityFactor;
 
         public LayerMask Mask => mask;
 
@@ -209,11 +209,11 @@ namespace RENRELOR
         {
             get
             {
-                return "[CameraBehavior] " + base.name;
+                return "[CameraBehavior] " + name;
             }
             set
             {
-                base.name = value;
+                name = value;
             }
         }
 
@@ -276,7 +276,7 @@ namespace RENRELOR
                     // Shake only when the hit is more than 10% of the clamper's Max. For example,
                     // 150 against a Max of 1000 is 0.15 and shakes, while 80 against 1000 is 0.08
                     // and does not.
-                    if ((float)parameters.Get<int>(0) / parameters.Get<Clamper>(0).Max > 0.1f)
+                    if (parameters.Get<int>(0) / parameters.Get<Clamper>(0).Max > 0.1f)
                     {
                         Quake();
                     }
@@ -294,10 +294,10 @@ namespace RENRELOR
                     break;
                 case Message.UnitBattleCreated:
                     {
-                        IUnitBehaviour unitBehaviour2 = parameters.Get<IUnitBehaviour>(0);
-                        if (unitBehaviour2.IsMine)
+                        IUnitBehaviour unitBehaviour = parameters.Get<IUnitBehaviour>(0);
+                        if (unitBehaviour.IsMine)
                         {
-                            SetTarget(unitBehaviour2);
+                            SetTarget(unitBehaviour);
                         }
                         break;
                     }
@@ -361,8 +361,7 @@ namespace RENRELOR
                     {
                         // Post-processing is on only at graphics quality 2 or above. Start uses
                         // the same threshold.
-                        int value = 2;
-                        postProcessingSettings.Enable(StaticType.Options.Instance<IOptions>().GraphicsQuality >= value);
+                        postProcessingSettings.Enable(StaticType.Options.Instance<IOptions>().GraphicsQuality >= 2);
                         break;
                     }
                 case GameSettingsParameter.CameraLock:
@@ -377,14 +376,14 @@ namespace RENRELOR
             {
                 case Cheat.CameraMode:
                     {
-                        int num = (int)parameters.Get<float>(0);
-                        ((Component)Camera).gameObject.SetActive(num != 0 && num != 3);
+                        int mode = (int)parameters.Get<float>(0);
+                        Camera.gameObject.SetActive(mode != 0 && mode != 3);
                         break;
                     }
                 case Cheat.PostProcess:
                     {
-                        int num = (int)parameters.Get<float>(0);
-                        postProcessingSettings.Enable(num == 1);
+                        int mode = (int)parameters.Get<float>(0);
+                        postProcessingSettings.Enable(mode == 1);
                         break;
                     }
                 case Cheat.CameraSmooth:
@@ -480,10 +479,10 @@ namespace RENRELOR
                         {
                             break;
                         }
-                        float num = parameters.Get<float>(0);
-                        if (Mathf.Abs(num) > 0.05f)
+                        float scroll = parameters.Get<float>(0);
+                        if (Mathf.Abs(scroll) > 0.05f)
                         {
-                            OnZoomScroll(num);
+                            OnZoomScroll(scroll);
                         }
                         break;
                     }
@@ -513,8 +512,7 @@ namespace RENRELOR
             // OnDestroy.
             StaticContainer.UI.EnableListener(value: false);
             SetClippingPlanes(StaticContainer.Options.RenderDistance);
-            int value = 2;
-            postProcessingSettings.Enable(StaticType.Options.Instance<IOptions>().GraphicsQuality >= value);
+            postProcessingSettings.Enable(StaticType.Options.Instance<IOptions>().GraphicsQuality >= 2);
             postProcessingSettings.Set(StaticType.SceneManager.Instance<ISceneManager>().CurrentMap.ID);
             postProcessingSettings.SetDof(state: false);
             controlSensitivityFactor = sensFactorLimits.GetByPercent(StaticType.Options.Instance<IOptions>().JoystickSens);
@@ -529,34 +527,34 @@ namespace RENRELOR
         {
             // Cycling happens only in spectator mode and only when the own unit exists but is
             // unavailable.
-            if (spectatorMode && !(StaticContainer.BattleController.CurrentUnit == null) && !StaticContainer.BattleController.CurrentUnit.IsAvailable)
+            if (spectatorMode && StaticContainer.BattleController.CurrentUnit != null && !StaticContainer.BattleController.CurrentUnit.IsAvailable)
             {
                 IUnitBehaviour[] unitsByTeam = StaticContainer.BattleController.GetUnitsByTeam(-1);
                 if (unitsByTeam.Length != 0)
                 {
-                    int num = 0;
+                    int index = 0;
                     for (int i = 0; i < unitsByTeam.Length; i++)
                     {
                         if (unitsByTeam[i] == target)
                         {
-                            num = i + direction;
+                            index = i + direction;
                         }
                         // Cycling forward passes over unavailable units just after the target.
-                        if (i == num && !unitsByTeam[i].IsAvailable)
+                        if (i == index && !unitsByTeam[i].IsAvailable)
                         {
-                            num = i + direction;
+                            index = i + direction;
                         }
                     }
                     // Wrap past either end. Index Length goes to 0, and -1 goes to the last unit.
-                    if (num >= unitsByTeam.Length)
+                    if (index >= unitsByTeam.Length)
                     {
-                        num = 0;
+                        index = 0;
                     }
-                    if (num < 0)
+                    if (index < 0)
                     {
-                        num = unitsByTeam.Length - 1;
+                        index = unitsByTeam.Length - 1;
                     }
-                    SetTarget(unitsByTeam[num]);
+                    SetTarget(unitsByTeam[index]);
                 }
             }
         }
@@ -653,12 +651,12 @@ namespace RENRELOR
             int int2 = eventInfo_II.int2;
             // Only the own unit's kills count, and only if the slomo actually started, which
             // Slomo's bool result reports.
-            if (!(StaticContainer.BattleController.CurrentUnit == null) && int1 == StaticContainer.BattleController.CurrentUnit.Data.playerId && StaticType.TimeDispatcher.Instance<ITimeDispatcher>().Slomo(0.1f, 0.2f, 1.5f, 1f))
+            if (StaticContainer.BattleController.CurrentUnit != null && int1 == StaticContainer.BattleController.CurrentUnit.Data.playerId && StaticType.TimeDispatcher.Instance<ITimeDispatcher>().Slomo(0.1f, 0.2f, 1.5f, 1f))
             {
                 OnZoomBtn(CameraState.Default);
                 // After a 1 s delay, hand the camera to the victim (int2), but only if that unit
                 // is still known and detected.
-                if (StaticContainer.BattleController.Units.TryGetValue(int2, out VehicleController value) && !(value == null) && value.IsDetected)
+                if (StaticContainer.BattleController.Units.TryGetValue(int2, out VehicleController value) && value != null && value.IsDetected)
                 {
                     StartCoroutine(SetTargetRoutine(value));
                 }
@@ -765,7 +763,7 @@ namespace RENRELOR
                 }
                 currentState = state;
                 float camFOV = StateSettings[(int)currentState].FOV;
-                Camera.cullingMask = (int)StateSettings[(int)currentState].Mask;
+                Camera.cullingMask = StateSettings[(int)currentState].Mask;
                 // Stop any running FOV blend so two routines never fight over fieldOfView.
                 if (zoomRoutine != null)
                 {
@@ -824,7 +822,7 @@ namespace RENRELOR
         {
             // Order matters. Position and base rotation are set before local look angles, Z
             // distance and look-target easing build on them.
-            if (!(MoveTarget == null))
+            if (MoveTarget != null)
             {
                 Move();
                 Rotation();
@@ -868,12 +866,12 @@ namespace RENRELOR
             // Vertical look is skipped when vertical sensitivity is under 0.05.
             if (!(Mathf.Abs(controlSensitivity.y) < 0.05f))
             {
-                float num = (0f - AxisY) * ControlSensitivity.y * Time.deltaTime;
+                float step = -AxisY * ControlSensitivity.y * Time.deltaTime;
                 // A step that would reach or cross a pitch limit is rejected entirely, not
                 // clamped, so the angle stays strictly inside the limits.
-                if (!(localEulerAnglesX + num >= verticalAngles.Max) && !(localEulerAnglesX + num <= verticalAngles.Min))
+                if (!(localEulerAnglesX + step >= verticalAngles.Max) && !(localEulerAnglesX + step <= verticalAngles.Min))
                 {
-                    localEulerAnglesX += num;
+                    localEulerAnglesX += step;
                     localEulerAnglesRoll.x = Mathf.LerpAngle(localEulerAnglesRoll.x, localEulerAnglesX, Time.deltaTime * 10f);
                     joint.localEulerAngles = localEulerAnglesRoll;
                 }
@@ -905,8 +903,8 @@ namespace RENRELOR
             }
             if (lookTarget != null)
             {
-                Quaternion a = Quaternion.LookRotation(lookTarget.Transform.position + Vector3.up - CameraTransform.position);
-                CameraTransform.rotation = Quaternion.Slerp(CameraTransform.rotation, a, Time.deltaTime * lookRotationSpeed);
+                Quaternion lookRotation = Quaternion.LookRotation(lookTarget.Transform.position + Vector3.up - CameraTransform.position);
+                CameraTransform.rotation = Quaternion.Slerp(CameraTransform.rotation, lookRotation, Time.deltaTime * lookRotationSpeed);
                 Vector3 localEulerAngles = CameraTransform.localEulerAngles;
                 // Map 0..360 to -180..180 so the ±horizontalAngle clamp works on both sides.
                 if (localEulerAngles.y > 180f)
@@ -917,9 +915,9 @@ namespace RENRELOR
                 {
                     localEulerAngles.y = horizontalAngle;
                 }
-                if (localEulerAngles.y < 0f - horizontalAngle)
+                if (localEulerAngles.y < -horizontalAngle)
                 {
-                    localEulerAngles.y = 0f - horizontalAngle;
+                    localEulerAngles.y = -horizontalAngle;
                 }
                 CameraTransform.localEulerAngles = localEulerAngles;
             }
@@ -946,30 +944,26 @@ namespace RENRELOR
 
         private void Move()
         {
-            Vector3 normalized = MoveTarget.position;
+            Vector3 followPosition = MoveTarget.position;
             if (target != null)
             {
                 // Speed percent is capped at 0.75 and rescaled to 0..1, then the rig trails up to
                 // 2 units behind. For example, 0.375 gives 0.5, which is 1 unit back.
                 distance = Mathf.Lerp(distance, Mathf.Clamp(target.Settings[Setting.MovingSpeed, false].Percent, 0f, 0.75f) / 0.75f, Time.deltaTime * 4f);
-                normalized -= MoveTarget.forward * distance * 2f;
+                followPosition -= MoveTarget.forward * distance * 2f;
             }
-            transform.position = normalized;
+            transform.position = followPosition;
         }
 
         private void Rotation()
         {
             if (!isCameraLock)
             {
-                Quaternion quaternion = transform.rotation;
-                quaternion = Quaternion.Slerp(quaternion, MoveTarget.rotation, Time.deltaTime * cameraSmooth);
-                transform.rotation = quaternion;
+                transform.rotation = Quaternion.Slerp(transform.rotation, MoveTarget.rotation, Time.deltaTime * cameraSmooth);
             }
             else
             {
-                Quaternion quaternion2 = transform.rotation;
-                quaternion2 = Quaternion.Slerp(quaternion2, MoveTarget.rotation, Time.deltaTime * cameraSmooth);
-                Vector3 eulerAngles = quaternion2.eulerAngles;
+                Vector3 eulerAngles = Quaternion.Slerp(transform.rotation, MoveTarget.rotation, Time.deltaTime * cameraSmooth).eulerAngles;
                 // With camera lock, yaw follows the vehicle exactly, and only pitch and roll are
                 // smoothed.
                 eulerAngles.y = MoveTarget.eulerAngles.y;
