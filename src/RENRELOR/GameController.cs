@@ -81,7 +81,7 @@ namespace RENRELOR
         #region ISubscriber
         public void Reaction(Message message, params object[] parameters)
         {
-			RENRELOR.CONSOLE.Cheat cheat;
+			Cheat cheat;
             switch (message)
             {
                 case Message.MessageBoxResult:
@@ -103,8 +103,8 @@ namespace RENRELOR
                     UpdatePlayersList();
                     break;
 				case Message.Cheat:
-					cheat = parameters.Get<RENRELOR.CONSOLE.Cheat>(0);
-					if (cheat == RENRELOR.CONSOLE.Cheat.DebugTeams)
+					cheat = parameters.Get<Cheat>(0);
+					if (cheat == Cheat.DebugTeams)
 					{
 						debug = !debug;
 					}
@@ -174,7 +174,7 @@ namespace RENRELOR
 
         private void Awake()
         {
-			((IGameController)this).SaveInstance();
+			SaveInstance();
 		}
 
         private void Start()
@@ -187,21 +187,21 @@ namespace RENRELOR
 			StaticType.BaseDispatcher.AddSubscriber(this);
 			StaticType.Console.AddSubscriber(this);
 			StaticType.GameManager.AddSubscriber(this);
-			((ISender)this).AddSubscriber(StaticType.BattleServer.Instance());
-			((ISender)this).AddSubscriber(StaticType.BaseDispatcher.Instance());
-			((ISender)this).AddSubscriber(StaticType.Statistics.Instance());
-			((ISender)this).AddSubscriber(StaticType.UI.Instance());
-			((ISender)this).AddSubscriber(StaticType.PlayerListController.Instance());
-			((ISender)this).AddSubscriber(StaticType.TeamManager.Instance());
-			((ISender)this).AddSubscriber(StaticType.MusicDispatcher.Instance());
-			((ISender)this).AddSubscriber(StaticType.MainData.Instance());
+			AddSubscriber(StaticType.BattleServer.Instance());
+			AddSubscriber(StaticType.BaseDispatcher.Instance());
+			AddSubscriber(StaticType.Statistics.Instance());
+			AddSubscriber(StaticType.UI.Instance());
+			AddSubscriber(StaticType.PlayerListController.Instance());
+			AddSubscriber(StaticType.TeamManager.Instance());
+			AddSubscriber(StaticType.MusicDispatcher.Instance());
+			AddSubscriber(StaticType.MainData.Instance());
             Dispatcher.Subscribe(EventId.TankKilled, OnUnitKilled);
             // Registered with EventOrder.Last so team and score data from other handlers are
             // already updated when these run.
             Dispatcher.Subscribe(EventId.TankJoinedBattle, OnTankConnected, EventOrder.Last);
             Dispatcher.Subscribe(EventId.TeamScoreChanged, OnTeamScoreChanged, EventOrder.Last);
 			Dispatcher.Subscribe(EventId.PlayerDisconnected, OnPlayerDisconnectedFromPhoton, EventOrder.Last);
-			((ISender)this).AddSubscriber(BotDispatcher.Instance);
+			AddSubscriber(BotDispatcher.Instance);
 			// In offline mode the selection window is not opened automatically.
 			if (!PhotonNetwork.offlineMode)
 			{
@@ -234,7 +234,7 @@ namespace RENRELOR
 				Clamper clamper = players[i].Settings[Setting.HP];
 				string text =
 					"[" + i + "] " + players[i].Data.playerName.FormatString("color:cyan") + "\n" +
-					players[i].Settings.ToLineString(Setting.HP, Setting.MovingSpeed, Setting.Damage) + string.Empty;
+					players[i].Settings.ToLineString(Setting.HP, Setting.MovingSpeed, Setting.Damage);
 
 				text = text.FormatString("size:24;" + "color:" + (clamper.Current <= 0f ? "gray" : team != StaticContainer.Master.Team ? "red" : "green"));
 				int top = 32 + 128 * i;
@@ -253,7 +253,7 @@ namespace RENRELOR
 
 		private void OnDestroy()
 		{
-			((IGameController)this).DeleteInstance();
+			DeleteInstance();
 			StaticType.Master.RemoveSubscriber(this);
 			StaticType.BaseDispatcher.RemoveSubscriber(this);
 			StaticType.Input.RemoveSubscriber(this);

@@ -83,7 +83,7 @@ namespace RENRELOR.NET
 		#region Variables
 		private void Awake()
 		{
-			((IMaster)this).SaveInstance();
+			SaveInstance();
 		}
         [SerializeField]
         private bool isRespawn;
@@ -136,14 +136,14 @@ namespace RENRELOR.NET
         {
             CheckOnStart();
             StaticContainer.Connector.AddPhotonMessageTarget(gameObject);
-			((ISender)this).AddSubscriber(StaticType.UI.Instance());
-			((ISender)this).AddSubscriber(StaticType.BuffDispatcher.Instance());
+			AddSubscriber(StaticType.UI.Instance());
+			AddSubscriber(StaticType.BuffDispatcher.Instance());
 			StaticType.UI.AddSubscriber(this);
         }
 
         private void OnDestroy()
         {
-            ((IMaster)this).DeleteInstance();
+            DeleteInstance();
             PhotonNetwork.SendMonoMessageTargets.Remove(gameObject);
 			StaticType.UI.RemoveSubscriber(this);
             // The room is closed only by the master client and only when no other players remain.
@@ -228,9 +228,9 @@ namespace RENRELOR.NET
 		{
             CheckOnStart();
 		}
-        void OnPhotonPlayerDisconnected(PhotonPlayer newPlayer)
+        void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
         {
-			IUIPlayer playerListData = StaticType.PlayerListController.Instance<IPlayerListController>().GetPlayer(newPlayer.ID);
+			IUIPlayer playerListData = StaticType.PlayerListController.Instance<IPlayerListController>().GetPlayer(otherPlayer.ID);
 			if (playerListData != null)
 			{
 				Event(Message.Disconnected, playerListData.Name, playerListData.Team, playerListData.ID);
