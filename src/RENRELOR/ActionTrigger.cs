@@ -22,8 +22,8 @@ namespace RENRELOR
 
         protected virtual void OnTriggerEnter(Collider collider)
         {
-            ICollider collider1 = StaticType.CollidersContainer.Instance<ICollidersContainer>().GetCollider(collider);
-            if (collider1 != null && collider1.IsMine)
+            ICollider unitCollider = StaticType.CollidersContainer.Instance<ICollidersContainer>().GetCollider(collider);
+            if (unitCollider != null && unitCollider.IsMine)
                 Apply();
         }
 

@@ -92,7 +92,7 @@ namespace RENRELOR
         /// </summary>
         private void AimingMobile()
         {
-            Vector3 ray = ShotPoint == null ? Turret.forward : ShotPoint.forward;
+            Vector3 direction = ShotPoint == null ? Turret.forward : ShotPoint.forward;
             Vector3 origin = ShotPoint == null ? Turret.position : ShotPoint.position;
 
             checkingTargets.Clear();
@@ -103,7 +103,7 @@ namespace RENRELOR
                 if (!target.IsAvailable) continue;
                 if (target.Team == Team) continue;
                 if (Vector3.Distance(origin, target.Transform.position) > MaxAimDistance) continue;
-                if (Vector3.Angle(ray, target.Transform.position - origin) > aimCapture.x) continue;
+                if (Vector3.Angle(direction, target.Transform.position - origin) > aimCapture.x) continue;
 
                 checkingTargets.Add(target);
             }

@@ -22,11 +22,11 @@ namespace RENRELOR
         {
             get
             {
-                return "[CameraEffects] " + base.name;
+                return "[CameraEffects] " + name;
             }
             set
             {
-                base.name = value;
+                name = value;
             }
         }
 

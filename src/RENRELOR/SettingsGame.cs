@@ -71,12 +71,12 @@ namespace RENRELOR
 			lines [2].item.Setup (PSYParams.New (items, "UI_Opt_Language", StaticContainer.Localization.AvailableLanguages.IndexOf ((SystemLanguage)options.Language)));
 			// Notifications are reversed too: position = 2 - value, so 2 shows "UI_TurnOn".
 			lines [3].item.Setup (PSYParams.New (3, 2 - options.Notifications, new List<string> () { "UI_TurnOn", "UI_Important", "UI_TurnOff"}));
-			bool body = false;
+			bool collapseSaveAccount = false;
 			// In battle or on Steam the save-account row is collapsed to zero scale, not removed,
 			// so row indices stay fixed.
 			if (ARGUEManager.IsBattle || ExtensionMethods.Instance<IUI>(StaticType.UI).IsSteam)
-				body = true;
-			if (body) {
+				collapseSaveAccount = true;
+			if (collapseSaveAccount) {
 				lines [4].transform.localScale = Vector3.zero;
 			}else {
 				lines [4].item.view.GetWidget ("Text").Text.alignment = TextAnchor.MiddleCenter;

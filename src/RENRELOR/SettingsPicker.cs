@@ -20,7 +20,7 @@ namespace RENRELOR
 		protected override void OnSetup (PSYParams param)
 		{
             PSYDebug.Log(PSYDebug.Source.Temp, view, "SettingsPicker SETUP {0}", param.Int);
-            List<string> _items = param.Get<List<string> >();
+            List<string> labels = param.Get<List<string> >();
 			// param.Int is the option count, parameter 1 the selected position and the string list
 			// the labels; the list must hold at least param.Int entries.
 			for (int i = 0; i < param.Int; i++) {
@@ -34,8 +34,8 @@ namespace RENRELOR
 					// 3.
 					child.view.index = param.Int-i-1;
 					child.transform.localPosition = new Vector3 (-(prefab.Rect.sizeDelta.x + spacing)*i, 0, 0);
-					child.view.SetWidget ("Text", _items[i].Replace("~",""), false);
-					if (!string.IsNullOrEmpty (_items[i]) && _items[i][0] == '~')
+					child.view.SetWidget ("Text", labels[i].Replace("~",""), false);
+					if (!string.IsNullOrEmpty (labels[i]) && labels[i][0] == '~')
 						child.view.Disable(false);
 				} else
 					child = items [i];
@@ -47,7 +47,7 @@ namespace RENRELOR
 					else
 						child.view.Select (false);
 				}
-				if (string.IsNullOrEmpty (_items[i]))
+				if (string.IsNullOrEmpty (labels[i]))
 					child.view.Disable (false);
 			}
 		}		

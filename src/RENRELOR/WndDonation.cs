@@ -121,11 +121,11 @@ namespace RENRELOR
             }
         }
 
-        private void AddItem(IUIBankItem content)
+        private void AddItem(IUIBankItem bankItem)
         {
-            var item = (ItemDonation)this.content.AddChild(PSYItem.Donation, grid, string.Empty);
+            var item = (ItemDonation)content.AddChild(PSYItem.Donation, grid, string.Empty);
             item.view.index = items.Count;
-            item.Setup(PSYParams.New(content));
+            item.Setup(PSYParams.New(bankItem));
             items.Add(item);
             item.button.OnJoySelect += OnItemSelect;
         }
