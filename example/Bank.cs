@@ -66,6 +66,7 @@ public static class Bank
     public static void Run()
     {
         Host.Clear();
+        AppsFlyer.Events.Clear();
         Load();
         Serve();
         Host.Step(0.1f);
